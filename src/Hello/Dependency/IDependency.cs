@@ -1,0 +1,11 @@
+namespace Hello.Dependency
+{
+    public interface IDependency
+    {
+        bool isLoaded { get; }
+
+        void Update();
+        void Load();
+    }
+    
+}//EOF namespace

@@ -1,0 +1,75 @@
+using System;
+using UnityEngine;
+
+public class NameIdSerializer {
+    private string _playerName;
+
+    private static int thisDeviceId {
+        get {
+            int num = PlayerPrefs.GetInt("deviceId", 0);
+            if (num == 0) {
+                num = UnityEngine.Random.Range(int.MinValue, int.MaxValue);
+                PlayerPrefs.SetInt("deviceId", num);
+            }
+            return num;
+        }
+    }
+
+    int GetThisDeviceIdHash() {
+        return ("taekwondo" + thisDeviceId).GetHashCode();
+    }
+
+    public string playerName {
+        get {
+            return _playerName ?? "Unset";
+        }
+
+        set {
+            _playerName = value;
+        }
+    }
+
+    public string data {
+        get {
+            return deviceIdHash + "::" + playerName;
+        }
+    }
+
+    public void GenerateForThisDevice(string playerName) {
+        this.playerName = playerName;
+        deviceIdHash = GetThisDeviceIdHash();
+    }
+
+    public void SetSessionInfo(UdpKit.UdpSession sessionInfo) {
+        Decode(sessionInfo.ServerName);
+        opponentHasPremium = sessionInfo.GetHasPremium();
+    }
+
+    public bool Decode(string encodedData) {
+        int temp;
+
+        int split = encodedData.IndexOf("::");
+        if (split > 0) {
+            playerName = encodedData.Substring(split + 2);
+            if(int.TryParse(encodedData.Substring(0, split), out temp)) {
+                deviceIdHash = temp;
+                return true;
+            } else {
+                deviceIdHash = encodedData.Substring(0, split).GetHashCode();
+                return true;
+            }
+        } else {
+            playerName = "Unknown";
+            temp = 0;
+            if (int.TryParse(encodedData, out temp)) {
+                deviceIdHash = temp;
+                return true;
+            }
+            return false;
+        }
+    }
+
+    public int deviceIdHash { get; private set; }
+    public bool opponentHasPremium { get; private set; }
+
+}

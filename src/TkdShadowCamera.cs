@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TkdShadowCamera : MonoBehaviour
+{
+    void Awake()
+    {
+        // Sized to the screen at Awake, with no depth buffer. Later resolution changes are not
+        // followed.
+        camera.targetTexture = new RenderTexture(Screen.width, Screen.height, 0, RenderTextureFormat.ARGB32);
+    }
+}

@@ -1,0 +1,167 @@
+using System;
+using UnityEngine;
+using tk2dDynamicFonts;
+using SelleNo;
+
+public class TournamentMatchComponent : ValidatableGUIElement {
+
+    tk2dTextMesh textOpponentA;
+    tk2dTextMesh textOpponentB;
+
+    CalmefenSequencePlayer textOpponentALose;
+    CalmefenSequencePlayer textOpponentBLose;
+
+    CalmefenSequencePlayer animActive;
+    CalmefenSequencePlayer animAdvance;
+
+
+    protected override void OnValidateComponent(Hello.Validation.ValidationResultHandler pResultHandler)
+    {
+        textOpponentA = GetElement<tk2dTextMesh>("*/OpponentA");
+        textOpponentB = GetElement<tk2dTextMesh>("*/OpponentB");
+
+        textOpponentALose = ValidateCalmefenSequencePlayer("OpponentALose", false);
+        textOpponentBLose = ValidateCalmefenSequencePlayer("OpponentBLose", false);
+
+        animActive = ValidateCalmefenSequencePlayer("Active", true);
+        animAdvance = ValidateCalmefenSequencePlayer("Advance", true);
+    }
+
+    /// <summary>
+    /// Fills both names, queues the loser's animation and, when advance is set, plays the advance
+    /// then active animation for the user's current match.
+    /// </summary>
+    public void SetMatchAndAnimate(TournamentMatch match, int index, float interval, bool advance)
+    {
+        DisableLoseAnimations();
+
+        // Leaf matches have no two sides to show.
+        if (match.PreMatchA == null || match.PreMatchB == null)
+        {
+            return;
+        }
+
+        if (match.PreMatchA.Winner == null)
+        {
+            textOpponentA.text = Globalizer.GetLocalizedPhrase("tournament.unknown.player");   
+        }
+        else
+        {
+            textOpponentA.text = match.PreMatchA.Winner.firstName;
+        }
+
+        if (match.PreMatchB.Winner == null)
+        {
+            textOpponentB.text = Globalizer.GetLocalizedPhrase("tournament.unknown.player");
+        }
+        else
+        {
+            textOpponentB.text = match.PreMatchB.Winner.firstName;
+        }
+
+        // isWinnerA is false on a missing side as well, so any such case shows A as the loser.
+        if (match.Winner != null)
+        {
+            if (match.isWinnerA)
+            {
+                PlayLose(textOpponentBLose, index, interval, advance);
+            }
+            else
+            {
+                PlayLose(textOpponentALose, index, interval, advance);
+            }
+        }
+
+        if (animActive != null)
+        {
+            if (match.isCurrentUserMatch)
+            {
+                animActive.SampleStart();
+                if (advance)
+                {
+                    animAdvance.SampleStart();
+                    animAdvance.Play(() => {
+                        animActive.Play();
+                    });   
+                }
+                else
+                {
+                    animActive.Play();
+                }
+                
+            }
+            else
+            {
+                animAdvance.SampleStart();
+            }
+        }
+    }
+
+    public void SetAlphaOnOpponentTexts(float alpha)
+    {
+        textOpponentA.SetAlpha(alpha);
+        textOpponentB.SetAlpha(alpha);
+    }
+
+    void DisableLoseAnimations()
+    {
+        textOpponentALose.SampleStart();
+        textOpponentBLose.SampleStart();        
+
+        textOpponentALose.gameObject.SetActive(false);
+        textOpponentBLose.gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// Without play, the lose state is set at its end and hidden instead of animated.
+    /// </summary>
+    void PlayLose(CalmefenSequencePlayer anim, int index, float interval, bool play)
+    {        
+        if (!play)
+        {
+            anim.SampleEnd();
+            anim.gameObject.SetActive(false);
+            return;
+        }
+
+        float wait = 0f;
+
+        // The wait depends only on index: with interval 1, indexes 1 and 2 wait 4 and 5, index 0
+        // waits 7, index 3 gives -1 and index 6 gives 2.
+        if (index >= 3)
+        {
+            wait = (index - 4) * interval;
+        }
+        else if (index > 0)
+        {
+            wait = 4 * interval + ((index - 1) * interval);
+        }
+        else
+        {
+            wait = 7 * interval;
+        }
+
+        if (anim == null)
+        {
+            return;
+        }
+
+        DelayedCall(wait,()=>
+        {
+            anim.gameObject.SetActive(true);
+            anim.SampleStart();
+            anim.Play();
+        });
+    }
+
+    /// <summary>
+    /// Adds a ChainReactionRunner per call, which removes itself when its chain is empty.
+    /// </summary>
+    void DelayedCall(float delay, Action callback)
+    {
+        var chainReaction = gameObject.AddComponent<ChainReactionRunner>();
+        chainReaction.chain.AddDelay(delay);
+        chainReaction.chain.AddAction(callback);
+        chainReaction.RemoveWhenEmpty = true;
+    }
+}

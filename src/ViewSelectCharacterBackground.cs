@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Background view with no elements or enable logic of its own.
+/// </summary>
+public class ViewSelectCharacterBackground : View 
+{
+    protected override void OnValidateGUIElement(Hello.Validation.ValidationResultHandler pResultHandler)
+    {
+
+    }
+
+    protected override void OnViewEnabled()
+    {
+    }
+
+    protected override void OnViewDisabled()
+    {
+    }
+}
