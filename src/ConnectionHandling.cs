@@ -2,6 +2,7 @@ using System;
 using tkd;
 using tkd.net2;
 using UnityEngine;
+using Action = System.Action;
 
 public class ConnectionHandling
 {
@@ -40,7 +41,7 @@ public class ConnectionHandling
         ShowDisconnectDialog(delegate(ViewDialog.DialogResult result)
         {
             disableThisViewDuringDialog.inputEnabled = true;
-            if (result == ViewDialog.DialogResult.OK)
+            if (result == ViewDialog.DialogResult.Ok)
             {
                 if (runner != null)
                 {

@@ -10,7 +10,7 @@ public class DependencyGUI : SceneResourceDependency<ViewManager>
 		_session = pSession;
 	}
 	public override void Load() {
-		BeginSceneLoad("Gui");
+		BeginSceneLoad("Gui", false);
 	}
 	/// <summary>
 	/// Receives the view manager from the loaded "Gui" scene; being set is what counts as loaded.

@@ -156,7 +156,6 @@ public class OpponentDatabase : ValidatableScriptableObject
 		switch (arena)
 		{
 		case Arena.Dojang:
-		case Arena.Dojang_Night:
 			opponents = Opponents;
 			break;
 		case Arena.Iran:

@@ -52,7 +52,7 @@ public class StateFirstBoot : BaseState
 		session.gameSession.SetMe(session.playerInfo);
 		
 		runner = session.CreateTkdGameRunner(GameMode.FirstBoot);
-		runner.Setup(new GameConfig()
+		runner.Setup(new tkd_game.GameConfig()
         	{
 	            repository = new TkdUnityRepository(),
 	            deviceName = "TKD" + System.Guid.NewGuid().GetHashCode(),

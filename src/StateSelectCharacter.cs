@@ -314,7 +314,7 @@ public class StateSelectCharacter : BaseState
                , "select.charselect.buygame.title", "select.charselect.buygame.bread"
                , "characterselect", session, (result,item) =>
             {
-               if (result == Store.Result.Succesful)
+               if (result == Store.Result.Success)
                {
                   SelectAvatar (wantedAvatar);
                   session.playerInfo.Save ();

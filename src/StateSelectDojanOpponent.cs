@@ -146,7 +146,7 @@ public class StateSelectDojanOpponent : BaseState
         playerOptions.ArenaSet = true;
 
         // Difficulty 1 maps to the training mode; every other difficulty is a full Dojang match.
-        var gameMode = opponent.difficulty == 1 ? GameMode.DojangTraining : GameMode.DojangMatch;
+        var gameMode = opponent.difficulty == 1 ? GameMode.Tutorial : GameMode.Normal;
 
         runner = session.CreateTkdGameRunner(gameMode);
         runner.Setup(new tkd_game.GameConfig

@@ -4,6 +4,7 @@ using Hello.Dependency;
 using Hello.TimeStep;
 using tkd;
 using UnityEngine;
+using Action = System.Action;
 
 /// <summary>
 /// Arena selection for a LAN match: only the host picks; the client waits, and the runner is

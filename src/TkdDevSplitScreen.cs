@@ -99,9 +99,9 @@ public class TkdDevSplitScreen : MonoBehaviour
 		// Arena frames are set before the runner is created.
 		ArenaSim.SetDefaultArenaFrames();
 		game = new TkdGameRunner();
-		game.Setup(new GameConfig()
+		game.Setup(new tkd_game.GameConfig()
 		{
-			mode = GameConfig.Mode.Test
+			mode = tkd_game.GameConfig.Mode.Test
 		});
 	}
 }

@@ -23,8 +23,8 @@ public class ViewSelectCharacter : View
     public Vector3 AvatarOffset = new Vector3(0.7f, 0, 0);
 	public Vector3 selectedOffset;
 
-    public CalmefenLibrary.SelleNo.CalmefenSequencePlayer animShowInput;
-    public CalmefenLibrary.SelleNo.CalmefenSequencePlayer animHideInput;
+    public SelleNo.CalmefenSequencePlayer animShowInput;
+    public SelleNo.CalmefenSequencePlayer animHideInput;
     
 	public tk2dSpriteAnimator spriteAnimationCursor;
 

@@ -4,9 +4,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Hello.Validation;
 using CalmefenLibrary;
-using CalmefenLibrary.SelleNo;
+using SelleNo;
 using tkd;
 using UnityEngine;
+using Action = System.Action;
 
 /// <summary>
 /// Tournament bracket of seven match slots, a binary tree stored as an array.

@@ -27,7 +27,7 @@ namespace Hello.Collections
 				// Without a CreateFunction an empty pool logs an error and returns default(T).
 				if (CreateFunction == null)
 				{
-					Debug.LogError("No CreateFunction, is the pool setup for this type and id? " + typeof(T));
+					UnityEngine.Debug.LogError("No CreateFunction, is the pool setup for this type and id? " + typeof(T));
 				}
 				else
 				{

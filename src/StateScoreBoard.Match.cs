@@ -1,0 +1,6 @@
+using tkd;
+
+public partial class StateScoreBoard : BaseState
+{
+    private bool isLocalPlayerWinner { get { throw new System.NotImplementedException(); } }
+}

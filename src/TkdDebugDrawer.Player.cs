@@ -1,0 +1,7 @@
+using UnityEngine;
+using tkd;
+
+public partial class TkdDebugDrawer : MonoBehaviour
+{
+	private void DrawPlayer(World w, int playerIndex) { }
+}

@@ -1,0 +1,10 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace tkd {
+    public class Move {
+        public Anim[] anims;
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace tkd {
+    public static class Version {
+        public static System.Version AssemblyVersion { get; set; }
+        public static System.Version BundleVersion { get; set; }
+    }
+}

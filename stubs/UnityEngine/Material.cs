@@ -1,0 +1,16 @@
+// Stand-in for the Unity engine (UnityEngine): keeps the values it is given; draws and plays nothing.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+    public class Material : UnityEngine.Object {
+        public Material(Shader shader) { }
+        public Texture mainTexture { get; set; }
+        public void SetColor(string propertyName, Color color) { }
+        public void SetFloat(string propertyName, float value) { }
+        public bool SetPass(int pass) { throw new System.NotImplementedException(); }
+        public void SetVector(string propertyName, Vector4 vector) { }
+        public Shader shader { get; set; }
+    }
+}

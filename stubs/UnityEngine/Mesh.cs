@@ -1,0 +1,15 @@
+// Stand-in for the Unity engine (UnityEngine): keeps the values it is given; draws and plays nothing.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+    public sealed class Mesh : UnityEngine.Object {
+        public BoneWeight[] boneWeights { get; set; }
+        public void RecalculateNormals() { }
+        public int[] triangles { get; set; }
+        public Vector2[] uv2 { get; set; }
+        public int vertexCount { get; }
+        public Vector3[] vertices { get; set; }
+    }
+}

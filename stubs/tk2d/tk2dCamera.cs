@@ -1,0 +1,11 @@
+// Stand-in for 2D Toolkit (tk2d), the Unity plug-in for sprites, text meshes and UI items.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class tk2dCamera : UnityEngine.MonoBehaviour {
+    public tk2dCamera InheritConfig { get; set; }
+    public static tk2dCamera Instance { get; }
+    public Rect ScreenExtents { get; }
+}

@@ -1,0 +1,12 @@
+// Stand-in for 2D Toolkit (tk2d), the Unity plug-in for sprites, text meshes and UI items.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class tk2dSpriteAnimator : UnityEngine.MonoBehaviour {
+    public float ClipTimeSeconds { get; }
+    public tk2dSpriteAnimationClip DefaultClip { get; }
+    public void SetFrame(int currFrame) { }
+    public void Stop() { }
+}

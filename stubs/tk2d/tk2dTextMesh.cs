@@ -1,0 +1,12 @@
+// Stand-in for 2D Toolkit (tk2d), the Unity plug-in for sprites, text meshes and UI items.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class tk2dTextMesh : UnityEngine.MonoBehaviour {
+    public Color color { get; set; }
+    public void Commit() { }
+    public int maxChars { get; set; }
+    public string text { get; set; }
+}
