@@ -1,11 +1,41 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using SelleNo;
 
-public abstract class ValidatableGUIElement : ValidatableMonoBehaviour {
-    protected virtual void Awake() { }
-    protected Dictionary<string, T> GetElements<T>(string path, string[] names) where T : Component { throw new System.NotImplementedException(); }
-    protected CalmefenSequencePlayer ValidateCalmefenSequencePlayer(string name, bool optional = false) { throw new System.NotImplementedException(); }
+/// <summary>
+/// A GUI element: finds its elements and its named sequence players when validated.
+/// </summary>
+public abstract class ValidatableGUIElement : ValidatableMonoBehaviour
+{
+	/// <summary>
+	/// One element per name, at path + name (e.g. "*/TournamentMatch" and "1" give
+	/// "*/TournamentMatch1"), keyed by name; names that find nothing are left out.
+	/// </summary>
+	protected Dictionary<string, T> GetElements<T>(string path, string[] names) where T : Component
+	{
+		Dictionary<string, T> elements = new Dictionary<string, T>();
+		foreach (string name in names)
+		{
+			T element = GetElement<T>(path + name);
+			if (element != null)
+			{
+				elements[name] = element;
+			}
+		}
+		return elements;
+	}
+
+	/// <summary>
+	/// The sequence player on the object with that name at any depth below this element; a
+	/// missing one that is not optional is logged as an error.
+	/// </summary>
+	protected CalmefenSequencePlayer ValidateCalmefenSequencePlayer(string name, bool optional = false)
+	{
+		CalmefenSequencePlayer player = GetElement<CalmefenSequencePlayer>("*/" + name);
+		if (player == null && !optional)
+		{
+			Debug.LogError(GetType().Name + " " + this.name + " has no sequence player named " + name);
+		}
+		return player;
+	}
 }

@@ -7,9 +7,6 @@ public class ViewHomeBackground : View {
 
     protected override void OnValidateGUIElement(Hello.Validation.ValidationResultHandler pResultHandler)
     {
-        // Calls the base component check rather than the GUI element check.
-        base.OnValidateComponent(pResultHandler);
-
     }
 
     protected override void OnViewEnabled()

@@ -38,9 +38,9 @@ public class ViewSelectTournamentLan : View
     }
 
     /// <summary>
-    /// These labels are filled when the view is disabled, not when it is enabled.
+    /// The labels are localized each time the view is enabled.
     /// </summary>
-    protected override void OnViewDisabled()
+    protected override void OnViewEnabled()
     {
         if (TextSelectStage != null)
             TextSelectStage.text = Globalizer.GetLocalizedPhrase("select.stage");
@@ -48,7 +48,7 @@ public class ViewSelectTournamentLan : View
             TextWaitingForOpponent.text = Globalizer.GetLocalizedPhrase("select.waiting");
     }
 
-    protected override void OnViewEnabled()
+    protected override void OnViewDisabled()
     {
     }
 }

@@ -1,7 +1,6 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
-public class ViewTransitionChainEvent {
+/// <summary>
+/// What View.CreateInTransition and CreateOutTransition return; they create none (null).
+/// </summary>
+public class ViewTransitionChainEvent
+{
 }

@@ -1,10 +1,9 @@
 // Stand-in for 2D Toolkit (tk2d), the Unity plug-in for sprites, text meshes and UI items.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
 
-public class tk2dSpriteAnimationClip {
-    public float fps;
-    public tk2dSpriteAnimationFrame[] frames;
+[Serializable]
+public class tk2dSpriteAnimationClip
+{
+    public float fps = 30;
+    public tk2dSpriteAnimationFrame[] frames = new tk2dSpriteAnimationFrame[0];
 }

@@ -1,8 +1,8 @@
 // Stand-in for 2D Toolkit (tk2d), the Unity plug-in for sprites, text meshes and UI items.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
 
-public class tk2dSpriteAnimationFrame {
+/// <summary>One frame of a clip (its sprite is not kept here).</summary>
+[Serializable]
+public class tk2dSpriteAnimationFrame
+{
 }

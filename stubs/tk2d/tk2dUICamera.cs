@@ -1,8 +1,10 @@
 // Stand-in for 2D Toolkit (tk2d), the Unity plug-in for sprites, text meshes and UI items.
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class tk2dUICamera : UnityEngine.MonoBehaviour {
+/// <summary>
+/// Marks a camera whose items take touches; while it is disabled the tk2dUIItems under it raise
+/// no events (see tk2dUIItem).
+/// </summary>
+public class tk2dUICamera : MonoBehaviour
+{
 }

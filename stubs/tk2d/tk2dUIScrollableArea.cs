@@ -1,9 +1,13 @@
 // Stand-in for 2D Toolkit (tk2d), the Unity plug-in for sprites, text meshes and UI items.
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class tk2dUIScrollableArea : UnityEngine.MonoBehaviour {
-    public float ContentLength { get; set; }
+/// <summary>
+/// A scrolled list; keeps the length of its content.
+/// </summary>
+public class tk2dUIScrollableArea : MonoBehaviour
+{
+    [SerializeField]
+    float contentLength;
+
+    public float ContentLength { get { return contentLength; } set { contentLength = value; } }
 }
