@@ -1,11 +1,142 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
 
-// Placeholder until the engine's runtime lands: starts and exits.
+/// <summary>
+/// The start: does the host's part that Unity does for the game. It starts the stand-in engine on
+/// the Boot scene (or --scene NAME), runs frames, and takes typed commands on standard input.
+/// </summary>
 public static class Program
 {
+    static readonly List<string> held = new List<string>();
+
     public static int Main(string[] args)
     {
-        Console.WriteLine("Startup");
+        string scene = "Boot";
+        for (int i = 0; i + 1 < args.Length; i++)
+        {
+            if (args[i] == "--scene") scene = args[++i];
+            else if (args[i] == "--prefs") PlayerPrefs.path = args[++i];
+        }
+        Engine.Start(scene);
+        Engine.Frames(1);
+
+        string line;
+        while (!Engine.quitRequested && (line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) continue;
+            Console.WriteLine("> " + line);
+            try
+            {
+                if (!Run(line)) break;
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("! " + e.Message);
+            }
+        }
+        PlayerPrefs.Save();
+        Console.WriteLine("Quit");
         return 0;
+    }
+
+    static bool Run(string line)
+    {
+        string[] words = line.Split(new[] { ' ' }, 2);
+        string argument = words.Length > 1 ? words[1].Trim() : "";
+        switch (words[0])
+        {
+            case "frames":
+                Engine.Frames(int.Parse(argument));
+                break;
+            case "click":
+                Item(argument).SimulateClick();
+                Engine.Frames(1);
+                break;
+            case "hold":
+            case "release":
+                Find(argument);
+                held.Remove(argument);
+                if (words[0] == "hold") held.Add(argument);
+                Input.SetTouches(held.Select(path => (Vector2)Find(path).transform.position).ToArray());
+                Engine.Frames(1);
+                break;
+            case "key":
+                KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), argument, true);
+                Input.SetKey(key, true);
+                Engine.Frames(1);
+                Input.SetKey(key, false);
+                Engine.Frames(1);
+                break;
+            case "type":
+                Keyboard().text = argument;
+                break;
+            case "enter":
+            case "cancel":
+                Keyboard().Close(words[0] == "cancel");
+                Engine.Frames(1);
+                break;
+            case "screen":
+                ScreenView.Print();
+                break;
+            case "state":
+                Console.WriteLine("state " + StateName());
+                break;
+            case "until":
+                string[] parts = argument.Split(' ');
+                int limit = parts.Length > 1 ? int.Parse(parts[1]) : 3600;
+                int frames = 0;
+                while (StateName() != parts[0] && frames < limit && !Engine.quitRequested)
+                {
+                    Engine.Frame();
+                    frames++;
+                }
+                Console.WriteLine((StateName() == parts[0] ? "reached " : "not reached ") + parts[0] + " after " + frames + " frames");
+                break;
+            case "quit":
+                return false;
+            default:
+                Console.WriteLine("! unknown command " + words[0]);
+                break;
+        }
+        return true;
+    }
+
+    static string StateName()
+    {
+        ApplicationRunner runner = UnityEngine.Object.FindObjectOfType(typeof(ApplicationRunner)) as ApplicationRunner;
+        return runner == null || runner.currentState == null ? "none" : runner.currentState.GetType().Name;
+    }
+
+    static TouchScreenKeyboard Keyboard()
+    {
+        TouchScreenKeyboard keyboard = TouchScreenKeyboard.current;
+        if (keyboard == null || !keyboard.active) throw new InvalidOperationException("no keyboard is open");
+        return keyboard;
+    }
+
+    /// <summary>The active object at a path of names; the path may start below a root.</summary>
+    public static GameObject Find(string path)
+    {
+        foreach (GameObject root in Engine.Roots())
+        {
+            foreach (Transform t in root.GetComponentsInChildren<Transform>(false))
+            {
+                if (ScreenView.PathOf(t.gameObject).EndsWith(path) && (ScreenView.PathOf(t.gameObject) == path || ScreenView.PathOf(t.gameObject).EndsWith("/" + path)))
+                {
+                    return t.gameObject;
+                }
+            }
+        }
+        throw new InvalidOperationException("nothing active at " + path);
+    }
+
+    static tk2dUIItem Item(string path)
+    {
+        tk2dUIItem item = Find(path).GetComponent<tk2dUIItem>();
+        if (item == null) throw new InvalidOperationException(path + " is not a button");
+        return item;
     }
 }

@@ -1,18 +1,54 @@
 // Stand-in for the Unity engine (UnityEngine): keeps the values it is given; draws and plays nothing.
-using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-    public sealed class AudioSource : UnityEngine.Behaviour {
+    /// <summary>Plays nothing aloud: knows its clip, volume and mute, and plays for as long as its clip lasts.</summary>
+    public sealed class AudioSource : Behaviour {
+        /// <summary>Each clip started while neither muted nor silent, by name (what a listener would hear).</summary>
+        public static readonly List<string> heard = new List<string>();
+
+        float start = -1;
+        float end = -1;
+
         public AudioClip clip { get; set; }
-        public bool isPlaying { get; }
         public bool loop { get; set; }
         public bool mute { get; set; }
-        public float pitch { get; set; }
-        public void Play() { }
-        public void PlayDelayed(float delay) { }
-        public void PlayOneShot(AudioClip clip) { }
-        public float volume { get; set; }
+        public float pitch { get; set; } = 1;
+        public float volume { get; set; } = 1;
+
+        public bool isPlaying {
+            get { return start >= 0 && Time.time >= start && (loop || Time.time < end); }
+        }
+
+        public void Play() {
+            PlayDelayed(0);
+        }
+
+        public void PlayDelayed(float delay) {
+            if (clip == null) return;
+            start = Time.time + delay;
+            end = start + clip.length;
+            Hear(clip);
+        }
+
+        public void PlayOneShot(AudioClip clip) {
+            if (clip == null) return;
+            start = Time.time;
+            end = Mathf.Max(end, start + clip.length);
+            Hear(clip);
+        }
+
+        public void Stop() {
+            start = end = -1;
+        }
+
+        void Hear(AudioClip c) {
+            if (!mute && volume > 0) heard.Add(c.name);
+        }
+    }
+
+    /// <summary>A blank clip that carries its name; it lasts one second.</summary>
+    public sealed class AudioClip : Object {
+        public float length { get { return 1; } }
     }
 }

@@ -1,17 +1,30 @@
 // Stand-in for the Unity engine (UnityEngine): keeps the values it is given; draws and plays nothing.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
 namespace UnityEngine {
-    public sealed class Camera : UnityEngine.Behaviour {
-        public float aspect { get; set; }
-        public int cullingMask { get; set; }
+    /// <summary>Draws nothing; screen and world points are the same here.</summary>
+    public sealed class Camera : Behaviour {
+        public float aspect { get; set; } = 16f / 9f;
+        public int cullingMask { get; set; } = -1;
         public float depth { get; set; }
         public DepthTextureMode depthTextureMode { get; set; }
-        public static Camera main { get; }
-        public Vector3 ScreenToWorldPoint(Vector3 position) { throw new System.NotImplementedException(); }
         public RenderTexture targetTexture { get; set; }
         public TransparencySortMode transparencySortMode { get; set; }
+
+        public static Camera main {
+            get {
+                Camera first = null;
+                foreach (GameObject go in Engine.SceneObjects()) {
+                    Camera c = go.activeInHierarchy ? go.GetComponent<Camera>() : null;
+                    if (c != null && c.enabled) {
+                        if (go.tag == "MainCamera") return c;
+                        first = first ?? c;
+                    }
+                }
+                return first;
+            }
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 position) {
+            return position;
+        }
     }
 }

@@ -1,17 +1,32 @@
 // Stand-in for the Unity engine (UnityEngine): keeps the values it is given; draws and plays nothing.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
 namespace UnityEngine {
     public struct Color {
-        public Color(float r, float g, float b, float a) { }
-        public float b;
-        public static Color blue { get; }
-        public float g;
-        public static Color gray { get; }
-        public static Color Lerp(Color a, Color b, float t) { throw new System.NotImplementedException(); }
         public float r;
-        public static Color white { get; }
+        public float g;
+        public float b;
+        public float a;
+
+        public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+        public Color(float r, float g, float b) : this(r, g, b, 1) { }
+
+        public static Color white { get { return new Color(1, 1, 1, 1); } }
+        public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
+        public static Color blue { get { return new Color(0, 0, 1, 1); } }
+
+        public static Color Lerp(Color a, Color b, float t) {
+            t = Mathf.Clamp01(t);
+            return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
+        }
+    }
+
+    public struct Color32 {
+        public byte r;
+        public byte g;
+        public byte b;
+        public byte a;
+
+        public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+
+        public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
     }
 }

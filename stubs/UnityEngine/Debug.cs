@@ -1,15 +1,29 @@
 // Stand-in for the Unity engine (UnityEngine): keeps the values it is given; draws and plays nothing.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine {
     public sealed class Debug {
-        public static bool isDebugBuild { get; }
-        public static void Log(object message) { }
-        public static void Log(object message, Object context) { }
-        public static void LogError(object message) { }
-        public static void LogError(object message, Object context) { }
-        public static void LogWarning(object message) { }
+        /// <summary>This is a release build; nothing changes that.</summary>
+        public static bool isDebugBuild { get { return false; } }
+
+        public static void Log(object message) {
+            Console.WriteLine(message);
+        }
+
+        public static void Log(object message, Object context) {
+            Console.WriteLine(message);
+        }
+
+        public static void LogError(object message) {
+            Console.Error.WriteLine("Error: " + message);
+        }
+
+        public static void LogError(object message, Object context) {
+            LogError(message);
+        }
+
+        public static void LogWarning(object message) {
+            Console.Error.WriteLine("Warning: " + message);
+        }
     }
 }

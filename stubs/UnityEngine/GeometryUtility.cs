@@ -5,6 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
     public sealed class GeometryUtility {
-        public static Plane[] CalculateFrustumPlanes(Camera camera) { throw new System.NotImplementedException(); }
+        public static Plane[] CalculateFrustumPlanes(Camera camera) { return new Plane[6]; }
     }
 }

@@ -5,6 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
     public struct LayerMask {
-        public static int NameToLayer(string layerName) { throw new System.NotImplementedException(); }
+        public static int NameToLayer(string layerName) { return 0; }
     }
 }

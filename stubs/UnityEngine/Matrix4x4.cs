@@ -5,6 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
     public struct Matrix4x4 {
-        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) { throw new System.NotImplementedException(); }
+        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) { return new Matrix4x4(); }
     }
 }

@@ -9,7 +9,7 @@ namespace UnityEngine {
         public void RecalculateNormals() { }
         public int[] triangles { get; set; }
         public Vector2[] uv2 { get; set; }
-        public int vertexCount { get; }
+        public int vertexCount { get { return vertices == null ? 0 : vertices.Length; } }
         public Vector3[] vertices { get; set; }
     }
 }

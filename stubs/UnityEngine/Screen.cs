@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
     public sealed class Screen {
-        public static int height { get; }
-        public static int width { get; }
+        public static int height { get { return 720; } }
+        public static int width { get { return 1280; } }
     }
 }

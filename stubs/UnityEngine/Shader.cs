@@ -5,6 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
     public sealed class Shader : UnityEngine.Object {
-        public static Shader Find(string name) { throw new System.NotImplementedException(); }
+        public static Shader Find(string name) { return new Shader { name = name }; }
     }
 }

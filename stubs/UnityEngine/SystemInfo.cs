@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
     public sealed class SystemInfo {
-        public static string deviceModel { get; }
-        public static string operatingSystem { get; }
+        public static string deviceModel { get { return "Stand-in device"; } }
+        public static string operatingSystem { get { return System.Runtime.InteropServices.RuntimeInformation.OSDescription; } }
     }
 }

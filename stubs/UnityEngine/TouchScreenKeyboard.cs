@@ -1,15 +1,29 @@
 // Stand-in for the Unity engine (UnityEngine): keeps the values it is given; draws and plays nothing.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
 namespace UnityEngine {
+    /// <summary>The on-screen keyboard: the host types into the open one, then ends it with done or cancel.</summary>
     public sealed class TouchScreenKeyboard {
-        public bool active { get; set; }
-        public bool done { get; }
+        public static TouchScreenKeyboard current { get; private set; }
         public static bool hideInput { get; set; }
-        public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure, bool alert, string textPlaceholder) { throw new System.NotImplementedException(); }
+
         public string text { get; set; }
-        public bool wasCanceled { get; }
+        public bool active { get; set; }
+        public bool done { get; private set; }
+        public bool wasCanceled { get; private set; }
+
+        public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure, bool alert, string textPlaceholder) {
+            current = new TouchScreenKeyboard { text = text, active = true };
+            return current;
+        }
+
+        /// <summary>The host's Enter (or, canceled, its Back): the keyboard closes.</summary>
+        public void Close(bool canceled) {
+            done = true;
+            wasCanceled = canceled;
+            active = false;
+        }
+    }
+
+    public enum TouchScreenKeyboardType {
+        ASCIICapable
     }
 }

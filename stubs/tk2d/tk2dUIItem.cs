@@ -8,4 +8,5 @@ public class tk2dUIItem : UnityEngine.MonoBehaviour {
     public event Action OnClick;
     public event Action OnDown;
     public event Action OnUp;
+    public void SimulateClick() { }
 }
