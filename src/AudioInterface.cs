@@ -1,14 +1,43 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
+/// <summary>
+/// Static face of the AudioHandler that set itself up last, so any code can ask for sounds by name.
+/// Until a handler is set up every call does nothing.
+/// </summary>
+public static class AudioInterface
+{
+	private static AudioHandler handler;
 
-public static class AudioInterface {
-    public static void FadeOutChannel(string channelName) { }
-    public static void GenericAction(params object[] args) { }
-    public static void PlayDefinedSound(string channel, params object[] args) { }
-    public static void PlaySound(AudioSetting setting) { }
-    public static void PlaySound(string audioSettingName) { }
-    public static void PlaySound(string channelName, string audioSettingName) { }
-    public static void Setup(AudioHandler handler) { }
+	public static void Setup(AudioHandler pHandler)
+	{
+		handler = pHandler;
+	}
+
+	public static void PlaySound(AudioSetting pSetting)
+	{
+		if (handler != null) handler.PlaySound(pSetting);
+	}
+
+	public static void PlaySound(string pAudioSettingName)
+	{
+		if (handler != null) handler.PlaySound(pAudioSettingName);
+	}
+
+	public static void PlaySound(string pChannelName, string pAudioSettingName)
+	{
+		if (handler != null) handler.PlaySound(pChannelName, pAudioSettingName);
+	}
+
+	public static void PlayDefinedSound(string pChannel, params object[] pArgs)
+	{
+		if (handler != null) handler.PlayDefinedSound(pChannel, pArgs);
+	}
+
+	public static void GenericAction(params object[] pArgs)
+	{
+		if (handler != null) handler.GenericAction(pArgs);
+	}
+
+	public static void FadeOutChannel(string pChannelName)
+	{
+		if (handler != null) handler.FadeOutChannel(pChannelName);
+	}
 }

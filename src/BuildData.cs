@@ -1,9 +1,22 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class BuildData : UnityEngine.ScriptableObject {
-    public string bundleVersion;
-    public static BuildData Instance { get; }
+/// <summary>
+/// Facts about the build, kept as the asset "BuildData" in Resources (written when the game is
+/// built); read through Instance.
+/// </summary>
+public class BuildData : ScriptableObject
+{
+	public string bundleVersion;
+
+	static BuildData _instance;
+
+	public static BuildData Instance
+	{
+		get
+		{
+			if (_instance == null)
+				_instance = Resources.Load("BuildData", typeof(BuildData)) as BuildData;
+			return _instance;
+		}
+	}
 }

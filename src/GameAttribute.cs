@@ -1,7 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class GameAttribute : UnityEngine.ScriptableObject {
+/// <summary>
+/// Base of the data assets a GenericLoader loads from Resources by path and hands out by id.
+/// </summary>
+public class GameAttribute : ScriptableObject
+{
 }

@@ -1,8 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class ResourceDependency : UnityEngine.MonoBehaviour {
-    public string[] paths;
+/// <summary>
+/// Names the Resources paths of the GameAttribute assets that the objects it sits on need; a
+/// GenericLoader above it collects and loads them.
+/// </summary>
+public class ResourceDependency : MonoBehaviour
+{
+	public string[] paths;
 }
