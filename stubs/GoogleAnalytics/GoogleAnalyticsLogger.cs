@@ -1,9 +1,13 @@
 // Stand-in for the Google Analytics Unity plug-in: events are kept and printed, not sent.
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
 
 public class GoogleAnalyticsLogger {
-    public void logEvent(string page, string category, string action, string label, int value) { }
+    /// <summary>Every event logged so far, as "page/category/action/label/value".</summary>
+    public readonly List<string> events = new List<string>();
+
+    public void logEvent(string page, string category, string action, string label, int value) {
+        string text = page + "/" + category + "/" + action + "/" + label + "/" + value;
+        lock (events) events.Add(text);
+        UnityEngine.Debug.Log("Analytics event (not sent): " + text);
+    }
 }

@@ -1,11 +1,12 @@
 // Stand-in for Unibill, the in-app purchase plug-in: a billing service, not rebuilt; it answers unpaid.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 public class PurchasableItem {
-    public string Id { get; }
-    public string isoCurrencySymbol { get; }
-    public decimal priceInLocalCurrency { get; }
+    public PurchasableItem(string id, decimal price, string currency) {
+        Id = id;
+        priceInLocalCurrency = price;
+        isoCurrencySymbol = currency;
+    }
+
+    public string Id { get; private set; }
+    public string isoCurrencySymbol { get; private set; }
+    public decimal priceInLocalCurrency { get; private set; }
 }
