@@ -3,7 +3,7 @@ using Xunit;
 
 public class AudioMixerTests
 {
-    [Fact(Skip = Engine.Waits)]
+    [Fact]
     public void AMutedEffectsBusSilencesItsChannelsButNotTheMusic()
     {
         var mixer = (AudioMixer)Resources.Load("AudioMixer", typeof(AudioMixer));

@@ -2,7 +2,7 @@ using Xunit;
 
 public class LocaleTests
 {
-    [Fact(Skip = Engine.Waits)]
+    [Fact]
     public void AnUnknownLanguageFallsBackToTheEnglishPhrases()
     {
         Globalizer.LoadLanguage("klingon");

@@ -4,7 +4,7 @@ using Xunit;
 
 public class PlayerInfoTests
 {
-    [Fact(Skip = Engine.Waits)]
+    [Fact]
     public void SavedPlayerInfoLoadsBackWithEveryField()
     {
         // Every field, private ones included, gets a value that is not its default.

@@ -203,6 +203,11 @@ namespace UnityEngine {
         static Type FindType(string name) {
             if (types == null) {
                 types = new Dictionary<string, Type>();
+                try {
+                    Assembly.Load("Assembly-CSharp");
+                } catch (IOException) {
+                    // A host without the game's scripts.
+                }
                 foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies()) {
                     Type[] all;
                     try { all = assembly.GetTypes(); } catch (ReflectionTypeLoadException e) { all = e.Types.Where(t => t != null).ToArray(); }
