@@ -95,9 +95,7 @@ public class StateBoot : BaseState
     public override System.Collections.Generic.IList<IDependency> GetDependencies()
     {
         var dependencies = new System.Collections.Generic.List<IDependency>();
-        // Uses the private language field, which is never assigned in this class, not
-        // languageOverride.
-        dependencies.Add(new DependencyLanguage(session, language));
+        dependencies.Add(new DependencyLanguage(session, languageOverride));
         return dependencies;
     }
 }

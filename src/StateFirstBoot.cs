@@ -68,8 +68,8 @@ public class StateFirstBoot : BaseState
 		if (runner != null)
 		{
 			runner.Update(playerOptions, aiOptions);
-			// The flag is saved before leaving, so the demo is not replayed after the fight.
-			if (runner.confirmedPhase == SimulationPhase.Ended)
+			// The flag is saved before the demo fight, so it is not replayed on the next run.
+			if (runner.confirmedPhase == SimulationPhase.PreGame)
 			{
 				session.playerInfo.hasPlayerFirstBoot = true;
 				session.playerInfo.Save();

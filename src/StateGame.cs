@@ -203,6 +203,7 @@ public partial class StateGame : BaseState
         if (session.gameSession.mode == GameMode.FirstBoot) {
             viewHud.inputEnabled = false;
             ViewStoryPopup.ShowPopup<ViewStoryPopup>(viewManager, viewHud, "firstbootdone.title", "firstbootdone.bread", null, EndFirstBoot);
+            roundStep++;
         }
         else {
             // Setting roundIdleIsDone makes GetUserInput send the next-round or end action.
@@ -423,8 +424,6 @@ public partial class StateGame : BaseState
 
     public override void GoBack()
     {
-        // The click sound also plays inside TogglePause, so a back press plays it twice.
-        AudioInterface.PlaySound("gui_Button");
         TogglePause();
     }
 

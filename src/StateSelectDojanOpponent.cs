@@ -140,8 +140,8 @@ public class StateSelectDojanOpponent : BaseState
 
         // Voice slot 0 is the user and slot 1 is the opponent, which matches the Name and Avatar
         // options set above.
-        AudioInterface.GenericAction("SetVoice", (byte)0, OpponentDatabase.Instance.GetUser().voice);
-        AudioInterface.GenericAction("SetVoice", (byte)1, opponent.voice);
+        AudioInterface.GenericAction("SetVoice", (int)0, OpponentDatabase.Instance.GetUser().voice);
+        AudioInterface.GenericAction("SetVoice", (int)1, opponent.voice);
 
         playerOptions.ArenaSet = true;
 

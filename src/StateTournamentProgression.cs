@@ -64,7 +64,7 @@ public class StateTournamentProgression : BaseState
         playerOptions.Powers = new byte[] { 0, 1, 2 };
 
 
-        AudioInterface.GenericAction("SetVoice", (byte) 0, OpponentDatabase.Instance.GetUser().voice);
+        AudioInterface.GenericAction("SetVoice", (int) 0, OpponentDatabase.Instance.GetUser().voice);
 
         session.gameSession = new GameSession();
         session.gameSession.isNetworked = false;
@@ -173,7 +173,7 @@ public class StateTournamentProgression : BaseState
     private void ChooseOpponentAndGotoPreGame(OpponentDefinition opponent)
     {
 
-        AudioInterface.GenericAction("SetVoice", (byte) 1, opponent.voice);
+        AudioInterface.GenericAction("SetVoice", (int) 1, opponent.voice);
 
         session.gameSession.opponent = opponent;
         // An opponent's own AI behavior takes priority over the generic profile for its

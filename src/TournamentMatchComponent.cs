@@ -126,11 +126,11 @@ public class TournamentMatchComponent : ValidatableGUIElement {
 
         float wait = 0f;
 
-        // The wait depends only on index: with interval 1, indexes 1 and 2 wait 4 and 5, index 0
-        // waits 7, index 3 gives -1 and index 6 gives 2.
+        // The wait depends only on index: with interval 1, indexes 3 to 6 wait 0 to 3, indexes 1
+        // and 2 wait 4 and 5, and index 0 waits 7.
         if (index >= 3)
         {
-            wait = (index - 4) * interval;
+            wait = (index - 3) * interval;
         }
         else if (index > 0)
         {

@@ -28,8 +28,8 @@ public class WaitForScoreAction : TutorialAction
     }
 
     /// <summary>
-    /// Exact match on ScoreNeeded; when MaxScoreNeeded is larger, any score up to it is also
-    /// accepted. With 3 and 5, scores of 1 through 5 pass.
+    /// Exact match on ScoreNeeded; when MaxScoreNeeded is larger, any score from ScoreNeeded up to
+    /// it is also accepted. With 3 and 5, scores of 3 through 5 pass.
     /// </summary>
     bool GetIsScoreWithinRange(int scoreAmount)
     {
@@ -40,7 +40,7 @@ public class WaitForScoreAction : TutorialAction
 
         if(MaxScoreNeeded > ScoreNeeded)
         {
-            if(scoreAmount <= MaxScoreNeeded)
+            if(scoreAmount >= ScoreNeeded && scoreAmount <= MaxScoreNeeded)
             {
                 return true;
             }
