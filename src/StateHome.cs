@@ -68,9 +68,9 @@ public class StateHome : BaseState
 		}
 		else if (state == State.ShowBuyPopupFromGame)
 		{
-			// Entry from a fight offers premium first, and the game purchase only to players who
-			// already have premium.
-			if (!session.hasPremium)
+			// Entry from a fight offers the game purchase to players without it; players who have it
+			// are told that their opponent needs it.
+			if (session.hasPremium)
 				ViewStoryPopup.ShowPopup<ViewStoryPopup>(viewManager, home, "select.opponent.needpremium.title", "select.opponent.needpremium.body", null, null);
 			else
 				ViewBuyGamePopup.ShowPopup(viewManager, home, "select.lobby.buygame.title", "select.lobby.buygame.bread", "lobby", session, null);

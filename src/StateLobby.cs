@@ -66,9 +66,9 @@ public class StateLobby : BaseState
 				var viewLoad = viewManager.AddToActiveViews<ViewLoad>();
 				viewLoad.SetState(ViewLoad.LoadState.Connecting);
 			} else {
-				// Players without premium get an info popup; with premium the buy popup is shown,
-				// following the same flag as the tournament select.
-				if(!session.hasPremium) {
+				// Players with premium are told their opponent needs it; without premium the buy popup
+				// is shown, following the same flag as the tournament select.
+				if(session.hasPremium) {
 					ViewStoryPopup.ShowPopup<ViewStoryPopup> (viewManager, viewLobby, "select.opponent.needpremium.title", "select.opponent.needpremium.body", null, null);
 				} else {
 					ViewBuyGamePopup.ShowPopup (viewManager, viewLobby, "select.lobby.buygame.title",

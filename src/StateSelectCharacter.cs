@@ -301,10 +301,10 @@ public class StateSelectCharacter : BaseState
       }
       else
       {
-         // With hasPremium set, an avatar other than 0 is reset to 0 and saved before the buy
+         // Without premium, an avatar other than 0 is reset to 0 and saved before the buy
          // popup opens; the wanted avatar is restored only if the purchase succeeds.
          if (session.playerInfo.avatar != 0
-            && session.hasPremium)
+            && !session.hasPremium)
          {
             int wantedAvatar = session.playerInfo.avatar;
             SelectAvatar (0);

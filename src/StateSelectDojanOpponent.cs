@@ -117,9 +117,9 @@ public class StateSelectDojanOpponent : BaseState
     private void OnClickedOpponent(OpponentDefinition opponent)
     {
         AudioInterface.PlaySound("gui_Button");
-        // Difficulty 1 is the training match and always starts; other difficulties can open the
-        // buy-game popup instead.
-        if (opponent.difficulty > 1 && session.hasPremium)
+        // Difficulty 1 is the training match and always starts; other difficulties open the
+        // buy-game popup for players without premium.
+        if (opponent.difficulty > 1 && !session.hasPremium)
         {
             ViewBuyGamePopup.ShowPopup(viewManager, view, "select.dojang.buygame.title", "select.dojang.buygame.bread", "dojang", session, null);
         }

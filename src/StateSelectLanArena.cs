@@ -119,9 +119,9 @@ public class StateSelectLanArena : BaseState
       // The choice is fixed once made; later clicks are ignored.
       if (runner.isHost && !arenaSelected)
       {
-         // With hasPremium set, any arena other than Dojang opens the buy popup and selects
+         // Without premium, any arena other than Dojang opens the buy popup and selects
          // nothing.
-         if (session.hasPremium && select != Arena.Dojang)
+         if (!session.hasPremium && select != Arena.Dojang)
          {
             ViewBuyGamePopup.ShowPopup (viewManager, view, "select.lanarena.buygame.title", "select.lanarena.buygame.bread", "lanarena", session, null);
          }

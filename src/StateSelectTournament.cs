@@ -154,7 +154,7 @@ public class StateSelectTournament : BaseState
 		if(!isArenaPlayable(arena)) {
 			AudioInterface.PlaySound("gui_TournamentLocked");
 		}else 
-		if(arena != Arena.Dojang && session.hasPremium) {
+		if(arena != Arena.Dojang && !session.hasPremium) {
 			ViewBuyGamePopup.ShowPopup(viewManager, view, "select.tournament.buygame.title",
                           "select.tournament.buygame.bread",
                           "tournament",

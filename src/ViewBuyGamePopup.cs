@@ -65,7 +65,7 @@ public class ViewBuyGamePopup : View {
 	/// </summary>
 	public static void ShowPopup(ViewManager viewManager, View viewToDisableInput, string title, string bread, string source, ApplicationSession session, System.Action<Store.Result, PurchasableItem> callback) {
 
-		PurchasableItem itemBought = session.store.GetItem("com.example.tkd.unlockfull");
+		PurchasableItem itemBought = session.store.GetItem(Store.UnlockId);
 		
 		viewToDisableInput.inputEnabled = false;
 		ViewBuyGamePopup popupToBuy = viewManager.AddToActiveViews<ViewBuyGamePopup>();
@@ -79,7 +79,7 @@ public class ViewBuyGamePopup : View {
 				if(session.store.isReady) {
 					ViewLoad viewLoading = viewManager.AddToActiveViews<ViewLoad>();
 					viewLoading.SetState(ViewLoad.LoadState.Purchasing);
-					session.store.Purchase("com.example.tkd.unlockfull", (result, item) => {
+					session.store.Purchase(Store.UnlockId, (result, item) => {
 						// Both the loading view and this popup are removed before any result is
 						// shown.
 						viewManager.RemoveFromActiveViews<ViewLoad>();
@@ -122,7 +122,7 @@ public class ViewBuyGamePopup : View {
 					Debug.Log ("Store not available at this moment, please enable internet if disabled and try again!");
 					if(callback != null) {
 						// The caller hears Failed before the not-ready popup appears.
-						callback(Store.Result.Failed, session.store.GetItem("com.example.tkd.unlockfull"));
+						callback(Store.Result.Failed, session.store.GetItem(Store.UnlockId));
 					}
 					viewManager.RemoveFromActiveViews<ViewBuyGamePopup>();
 					ViewStoryPopup.ShowPopup<ViewStoryPopup> (viewManager, viewToDisableInput, "store.notready.title", "store.notready.body", null, null);
