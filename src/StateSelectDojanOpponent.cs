@@ -117,9 +117,9 @@ public class StateSelectDojanOpponent : BaseState
     private void OnClickedOpponent(OpponentDefinition opponent)
     {
         AudioInterface.PlaySound("gui_Button");
-        // Difficulty 1 is the training match and always starts; other difficulties can open the
-        // buy-game popup instead.
-        if (opponent.difficulty > 1 && session.hasPremium)
+        // Difficulty 1 is the training match and always starts; other difficulties open the
+        // buy-game popup for players without premium.
+        if (opponent.difficulty > 1 && !session.hasPremium)
         {
             ViewBuyGamePopup.ShowPopup(viewManager, view, "select.dojang.buygame.title", "select.dojang.buygame.bread", "dojang", session, null);
         }
@@ -140,8 +140,8 @@ public class StateSelectDojanOpponent : BaseState
 
         // Voice slot 0 is the user and slot 1 is the opponent, which matches the Name and Avatar
         // options set above.
-        AudioInterface.GenericAction("SetVoice", (byte)0, OpponentDatabase.Instance.GetUser().voice);
-        AudioInterface.GenericAction("SetVoice", (byte)1, opponent.voice);
+        AudioInterface.GenericAction("SetVoice", (int)0, OpponentDatabase.Instance.GetUser().voice);
+        AudioInterface.GenericAction("SetVoice", (int)1, opponent.voice);
 
         playerOptions.ArenaSet = true;
 

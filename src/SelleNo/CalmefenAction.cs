@@ -15,7 +15,7 @@ namespace SelleNo {
 		/// An action given no curve (or one without keys) runs linearly.
 		/// </summary>
 		public virtual void InitializeCurve(){
-			if (curve == null || curve.length == 0) {
+			if (curve == null || curve.keys == null || curve.keys.Length == 0) {
 				curve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
 			}
 		}

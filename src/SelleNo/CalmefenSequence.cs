@@ -30,7 +30,7 @@ namespace SelleNo {
 				return;
 			}
 			initialized = true;
-			if (curve == null || curve.length == 0) {
+			if (curve == null || curve.keys == null || curve.keys.Length == 0) {
 				curve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
 			}
 			foreach (CalmefenActionContainer container in actions) {
