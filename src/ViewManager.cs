@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using UnityEngine;
 
-<<<<<<< HEAD
 /// <summary>
 /// Holds every view under it in the Gui scene. Views stay hidden until added; adding runs a view's
 /// in transition and removing its out transition.
@@ -85,12 +84,4 @@ public class ViewManager : MonoBehaviour
 			view.TransitionOut();
 		}
 	}
-=======
-public class ViewManager : UnityEngine.MonoBehaviour {
-    public T AddToActiveViews<T>() where T : View { throw new System.NotImplementedException(); }
-    public T GetView<T>() where T : View { throw new System.NotImplementedException(); }
-    public void RemoveAllActiveViews() { }
-    public List<View> activeViews = new List<View>();
-    public T RemoveFromActiveViews<T>() where T : View { throw new System.NotImplementedException(); }
->>>>>>> main
 }

@@ -79,8 +79,9 @@ namespace SelleNo {
 			}
 			float length = sequence.length;
 			float to = length > 0f ? position + Time.deltaTime * speed / length : (speed >= 0 ? 1f : 0f);
-			bool done = speed >= 0 ? to >= 1f : to <= 0f;
-			to = Mathf.Clamp01(to);
+			// Within a ten-thousandth counts as the end: frame times do not add up exactly.
+			bool done = speed >= 0 ? to >= 0.9999f : to <= 0.0001f;
+			to = done ? (speed >= 0 ? 1f : 0f) : to;
 			sequence.OnAction(Evaluate(position), Evaluate(to));
 			position = to;
 			if (done) {
