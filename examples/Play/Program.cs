@@ -19,6 +19,7 @@ public static class Program
             if (args[i] == "--scene") scene = args[++i];
             else if (args[i] == "--prefs") PlayerPrefs.path = args[++i];
         }
+        tk2dTextMesh.textChanged += PrintStatus;
         Engine.Start(scene);
         Engine.Frames(1);
 
@@ -52,7 +53,10 @@ public static class Program
                 Engine.Frames(int.Parse(argument));
                 break;
             case "click":
-                Item(argument).SimulateClick();
+                tk2dUIItem item = Item(argument);
+                item.SimulateDown();
+                item.SimulateUp();
+                item.SimulateClick();
                 Engine.Frames(1);
                 break;
             case "hold":
@@ -102,6 +106,16 @@ public static class Program
                 break;
         }
         return true;
+    }
+
+    /// <summary>A text outside the views (the boot's status line) is shown as it changes.</summary>
+    static void PrintStatus(tk2dTextMesh text)
+    {
+        for (Transform t = text.transform; t != null; t = t.parent)
+        {
+            if (t.GetComponent<View>() != null) return;
+        }
+        Console.WriteLine("[" + text.name + "] " + text.text);
     }
 
     static string StateName()

@@ -13,7 +13,10 @@ public class tk2dTextMesh : MonoBehaviour
     [SerializeField]
     Color _color = Color.white;
 
-    public string text { get { return _text; } set { _text = value; } }
+    /// <summary>Raised on every text set, so a host can show status texts that change within a frame.</summary>
+    public static event System.Action<tk2dTextMesh> textChanged;
+
+    public string text { get { return _text; } set { _text = value; if (textChanged != null) textChanged(this); } }
 
     public int maxChars { get { return _maxChars; } set { _maxChars = value; } }
 
