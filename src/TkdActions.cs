@@ -1,8 +1,6 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
-public enum TkdActions {
-    PreGameStep
+/// <summary>
+/// The action codes under the name the states use; the values are tkd.Action's.
+/// </summary>
+public enum TkdActions : byte {
+    PreGameStep = tkd.Action.PreGameStep
 }

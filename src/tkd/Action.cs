@@ -1,15 +1,23 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace tkd {
+    /// <summary>
+    /// Action codes of Input2.Action (TkdActions and StateGame's literals are the same codes).
+    /// The step codes are letters: the local test scene sends 'd' (LoadingDone) and 'f'
+    /// (PreGameStep).
+    /// </summary>
     public static class Action {
-        public const byte InputArena = 0;
-        public const byte InputAvatar = 0;
-        public const byte InputName = 0;
-        public const byte InputPowers = 0;
-        public const byte LoadingDone = 0;
-        public const byte OptionsDone = 0;
+        public const byte None = 0;
+        /// <summary>Held to keep the fight paused.</summary>
+        public const byte Pause = 1;
+        public const byte InputName = 2;
+        public const byte InputAvatar = 3;
+        public const byte InputPowers = 4;
+        public const byte InputArena = 5;
+        public const byte LoadingDone = (byte)'d';
+        public const byte OptionsDone = (byte)'e';
+        public const byte PreGameStep = (byte)'f';
+        /// <summary>From the idle between rounds: the next round starts.</summary>
+        public const byte NextRound = PreGameStep;
+        /// <summary>From the idle after the last round: the score board, or the golden point on a draw.</summary>
+        public const byte EndMatch = (byte)'h';
     }
 }

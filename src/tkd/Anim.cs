@@ -1,11 +1,14 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
+using ProtoBuf;
 
 namespace tkd {
+    /// <summary>
+    /// One pose per frame (60 frames a second).
+    /// </summary>
+    [ProtoContract]
     public class Anim {
-        public AnimFrame[] frames;
+        [ProtoMember(1)]
         public string name;
+        [ProtoMember(2)]
+        public AnimFrame[] frames;
     }
 }

@@ -1,10 +1,16 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace tkd {
+    /// <summary>
+    /// The two fighters of the match (the world's avatars, loaded after the options).
+    /// </summary>
     public class ArenaConfig {
-        public Avatar GetAvatarNew(int index) { throw new System.NotImplementedException(); }
+        readonly World world;
+
+        public ArenaConfig(World world) {
+            this.world = world;
+        }
+
+        public Avatar GetAvatarNew(int index) {
+            return world.Avatars[index];
+        }
     }
 }

@@ -1,9 +1,7 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace tkd {
+    /// <summary>
+    /// What the simulation was set up with, for the views.
+    /// </summary>
     public class GameConfig {
         public ArenaConfig arenaConfig;
     }

@@ -1,9 +1,7 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace tkd {
+    /// <summary>
+    /// Where the simulation's data comes from (TkdUnityRepository in the game).
+    /// </summary>
     public abstract class Repository {
         public abstract Anim LoadAnim(string name);
         public abstract Avatar LoadAvatarNew(string name, bool isAiPlayer = false);

@@ -1,10 +1,28 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace tkd {
+    /// <summary>
+    /// A match: Loading, Options, PreGame, Improvise, then per round Countdown, Arena and
+    /// RoundIdle, then Scoreboard and Ended. Connecting and Connected come first in a LAN game. The
+    /// other names are the same phases under the names the local test scene and the LAN states
+    /// use.
+    /// </summary>
     public enum SimulationPhase {
-        Arena, Connected, Connecting, Countdown, Ended, GameOver, Improvise, InGame, Loading, LoadingToBattle, Lobby, Options, PreGame, READYTOPLAY, RoundIdle, Scoreboard, SelectCharacters
+        Loading,
+        Options,
+        PreGame,
+        Improvise,
+        Countdown,
+        Arena,
+        RoundIdle,
+        Scoreboard,
+        Ended,
+        Connecting,
+        Connected,
+
+        Lobby = Loading,
+        SelectCharacters = Options,
+        LoadingToBattle = PreGame,
+        READYTOPLAY = PreGame,
+        InGame = Arena,
+        GameOver = Scoreboard
     }
 }

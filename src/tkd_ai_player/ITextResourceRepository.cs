@@ -1,9 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace tkd_ai_player {
+    /// <summary>
+    /// Reads a behaviour file by its resource path.
+    /// </summary>
     public interface ITextResourceRepository {
+        string LoadText(string path);
     }
 }

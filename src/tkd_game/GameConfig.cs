@@ -1,23 +1,27 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
+using System.Net;
 using tkd;
 using tkd.net2;
-using UdpKit;
-using System.Net;
 
 namespace tkd_game {
     public class GameConfig {
+        public Mode mode;
+        public Repository repository;
+        /// <summary>The computer opponent's behaviour (Resources AI/NAME); it plays player 1.</summary>
         public string aiConfigFile;
-        public IPAddress broadcastAddress;
         public string deviceName;
         public bool hasPremium;
-        public GameConfig.Mode mode;
+        public IPAddress broadcastAddress;
         public NetConfig netCfg;
-        public Repository repository;
+
+        /// <summary>
+        /// Local: both players on this device (against the computer or two local players); the
+        /// LAN game is LocalNetwork, which StateLobby calls Lan; Test is the local test scene.
+        /// </summary>
         public enum Mode {
-            Lan, LocalNetwork, Test
+            Local,
+            LocalNetwork,
+            Test,
+            Lan = LocalNetwork
         }
     }
 }

@@ -1,13 +1,13 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace tkd.State {
+    /// <summary>
+    /// Which of a player's options have arrived in the Options phase.
+    /// </summary>
     public struct Options {
-        public bool ArenaSelected;
-        public bool AvatarSelected;
         public bool NameSelected;
+        public bool AvatarSelected;
         public bool PowersSelected;
+        public bool ArenaSelected;
+
+        public bool AllSelected { get { return NameSelected && AvatarSelected && PowersSelected && ArenaSelected; } }
     }
 }

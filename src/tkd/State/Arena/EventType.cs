@@ -1,10 +1,18 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace tkd.State.Arena {
     public enum EventType {
-        AttackBlocked, AttackHit, AttackStarted, AttackStartedTech, AttackTeched, ClinchPushAway, ClinchStartedAttacker, ClinchSwing, FocusAttackStarted, FocusAttacksLanded, HitBlocked, HitBlockedByBackhoof, HitBlockedWithTechnique, HitHead
+        AttackStarted,
+        AttackStartedTech,
+        AttackHit,
+        AttackBlocked,
+        AttackTeched,
+        HitHead,
+        HitBlocked,
+        HitBlockedByBackhoof,
+        HitBlockedWithTechnique,
+        FocusAttackStarted,
+        FocusAttacksLanded,
+        ClinchStartedAttacker,
+        ClinchSwing,
+        ClinchPushAway
     }
 }
