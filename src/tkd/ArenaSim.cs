@@ -19,7 +19,7 @@ namespace tkd {
         public const int BODY_POINTS = 1;
         public const int HEAD_POINTS = 3;
         /// <summary>A block raised this few frames before the hit is a technique block.</summary>
-        public const int TECH_FRAMES = 6;
+        public const int TECH_FRAMES = 3;
         /// <summary>Frames the power button is held to start the focus attack.</summary>
         public const int FOCUS_CHARGE_FRAMES = 30;
 
