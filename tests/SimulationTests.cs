@@ -171,3 +171,38 @@ public unsafe class SimulationTests
         Assert.Equal(m.W.Frame, copy.Frame);
     }
 }
+
+/// <summary>
+/// The game of the local test scene (TkdDevSplitScreen), driven only in the phases it names.
+/// </summary>
+[Collection("ArenaFrames")]
+public unsafe class TestModeTests
+{
+    [Fact]
+    public void ATestGameDrivenOnlyInTheTestScenesPhasesPlaysToTheEnd()
+    {
+        ArenaSim.ARENA_FRAMES = 120;
+        var g = new tkd_game.Game(new tkd_game.GameConfig { repository = new FileRepository(), mode = tkd_game.GameConfig.Mode.Test });
+        for (int n = 0; g.ConfirmedState.Phase != SimulationPhase.Ended; n++)
+        {
+            Assert.True(n < 2000);
+            var i = new Input2();
+            switch (g.ConfirmedState.Phase)
+            {
+                case SimulationPhase.Lobby: i.Action = (byte)'d'; break;
+                case SimulationPhase.SelectCharacters:
+                    var o = g.ConfirmedState.Options(0);
+                    i.Action = !o.NameSelected ? tkd.Action.InputName : !o.AvatarSelected ? tkd.Action.InputAvatar
+                        : !o.PowersSelected ? tkd.Action.InputPowers : !o.ArenaSelected ? tkd.Action.InputArena : tkd.Action.OptionsDone;
+                    break;
+                case SimulationPhase.LoadingToBattle: i.Action = (byte)'f'; break;
+                case SimulationPhase.InGame: i.ButtonForward = n % 40 < 16; i.ButtonHigh = n % 40 == 20; break;
+                case SimulationPhase.GameOver: break;
+                default: Assert.Fail("undriven phase " + g.ConfirmedState.Phase); break;
+            }
+            g.Update(1f / 60, i, g.ConfirmedState.Phase == SimulationPhase.InGame ? new Input2() : i);
+        }
+        Assert.True(g.ConfirmedState.Player(0)->Score > 0);
+        Assert.Equal(0, g.ConfirmedState.Player(1)->Score);
+    }
+}

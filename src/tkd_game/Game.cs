@@ -88,6 +88,23 @@ namespace tkd_game {
             if (time > StepTime) {
                 time = 0;
             }
+            if (cfg.mode == tkd_game.GameConfig.Mode.Test) {
+                PlayThroughUndrivenPhases();
+            }
+        }
+
+        /// <summary>
+        /// The local test scene (TkdDevSplitScreen) drives only Lobby, SelectCharacters,
+        /// LoadingToBattle, InGame and GameOver; in its game the phases between play through at once.
+        /// </summary>
+        void PlayThroughUndrivenPhases() {
+            while (world.Phase == SimulationPhase.Improvise || world.Phase == SimulationPhase.Countdown || world.Phase == SimulationPhase.RoundIdle) {
+                var next = new Input2();
+                if (world.Phase == SimulationPhase.RoundIdle) {
+                    next.Action = world.Arena().Round >= 2 ? tkd.Action.EndMatch : tkd.Action.NextRound;
+                }
+                Step(next, next);
+            }
         }
 
         void Step(Input2 p0, Input2 p1) {
