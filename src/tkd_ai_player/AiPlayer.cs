@@ -98,19 +98,19 @@ namespace tkd_ai_player {
                 sawAttack = false;
                 blockAt = -1;
             } else {
-                var attack = w.Avatars[1 - me].FindMove(o->Move);
+                var strike = w.Avatars[1 - me].FindMove(o->Move);
                 if (!sawAttack && o->MoveFrame >= see) {
                     sawAttack = true;
                     // The block is up (guard frames) before the strike, or goes up now if that
                     // still beats the strike by more than a technique block's frames.
-                    blockAt = attack.activeStart - 1 - guard;
-                    if ((o->MoveFrame > blockAt && attack.activeStart - 1 - o->MoveFrame <= ArenaSim.TECH_FRAMES) || !Roll(block)) {
+                    blockAt = strike.activeStart - 1 - guard;
+                    if ((o->MoveFrame > blockAt && strike.activeStart - 1 - o->MoveFrame <= ArenaSim.TECH_FRAMES) || !Roll(block)) {
                         blockAt = -1;
                     }
                 }
                 if (blockAt >= 0 && o->MoveFrame >= blockAt) {
                     blockAt = -1;
-                    return Hold(new Input2 { ButtonBlock = true }, attack.frames - o->MoveFrame);
+                    return Hold(new Input2 { ButtonBlock = true }, strike.frames - o->MoveFrame);
                 }
             }
             if (holdFrames > 0) {
