@@ -3,7 +3,7 @@ namespace UnityEngine {
     public class Renderer : Component {
         public bool castShadows { get; set; }
         public bool receiveShadows { get; set; }
-        public Material[] materials { get; set; } = new Material[0];
+        public Material[] materials = new Material[0];
         public Material material { get { return materials.Length > 0 ? materials[0] : null; } set { materials = new[] { value }; } }
         public Material sharedMaterial { get { return material; } set { material = value; } }
 

@@ -5,8 +5,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
     public class SkinnedMeshRenderer : UnityEngine.Renderer {
-        public Transform[] bones { get; set; }
-        public Transform rootBone { get; set; }
-        public Mesh sharedMesh { get; set; }
+        public Transform[] bones;
+        public Transform rootBone;
+        public Mesh sharedMesh;
     }
 }
