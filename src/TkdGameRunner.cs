@@ -117,6 +117,7 @@ public partial class TkdGameRunner {
     }
 
     private void DestroyAvatarGameObjects(tkd.Avatar avatar) {
+        if (avatar == null) return;
         TkdAvatarNew avatarComponent = avatar.userToken as TkdAvatarNew;
         if (avatarComponent != null) {
             UnityEngine.Object.Destroy(avatarComponent.gameObject);

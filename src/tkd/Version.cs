@@ -1,11 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace tkd {
+    /// <summary>
+    /// The versions a LAN session announces: the game's assembly and its bundle (set by the lobby).
+    /// </summary>
     public static class Version {
-        public static System.Version AssemblyVersion { get; set; }
+        public static System.Version AssemblyVersion { get; set; } = typeof(Version).Assembly.GetName().Version;
         public static System.Version BundleVersion { get; set; }
     }
 }

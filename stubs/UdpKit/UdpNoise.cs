@@ -1,9 +1,4 @@
-// Stand-in for the UdpKit networking library.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+// Stand-in for the UdpKit networking library: the noise source of its simulated network conditions.
 namespace UdpKit {
     public delegate float UdpNoise();
 }
