@@ -10,6 +10,9 @@ using UnityEngine;
 public static class Program
 {
     static readonly List<string> held = new List<string>();
+    /// <summary>Set by --lan: frames keep to the wall clock (60 a second) so two programs can talk.</summary>
+    static System.Diagnostics.Stopwatch wallClock;
+    static double nextFrameAt;
 
     public static int Main(string[] args)
     {
@@ -18,6 +21,11 @@ public static class Program
         {
             if (args[i] == "--scene") scene = args[++i];
             else if (args[i] == "--prefs") PlayerPrefs.path = args[++i];
+            else if (args[i] == "--lan")
+            {
+                NetUtils.broadcastAddress = System.Net.IPAddress.Parse(args[++i]);
+                wallClock = System.Diagnostics.Stopwatch.StartNew();
+            }
         }
         tk2dTextMesh.textChanged += PrintStatus;
         Engine.Start(scene);
@@ -50,7 +58,7 @@ public static class Program
         switch (words[0])
         {
             case "frames":
-                Engine.Frames(int.Parse(argument));
+                for (int n = int.Parse(argument); n > 0 && !Engine.quitRequested; n--) PacedFrame();
                 break;
             case "click":
                 tk2dUIItem item = Item(argument);
@@ -94,7 +102,7 @@ public static class Program
                 int frames = 0;
                 while (StateName() != parts[0] && frames < limit && !Engine.quitRequested)
                 {
-                    Engine.Frame();
+                    PacedFrame();
                     frames++;
                 }
                 Console.WriteLine((StateName() == parts[0] ? "reached " : "not reached ") + parts[0] + " after " + frames + " frames");
@@ -106,6 +114,16 @@ public static class Program
                 break;
         }
         return true;
+    }
+
+    static void PacedFrame()
+    {
+        Engine.Frame();
+        if (wallClock == null) return;
+        // After a pause for a command the count starts over from now.
+        double now = wallClock.Elapsed.TotalSeconds;
+        nextFrameAt = Math.Max(nextFrameAt + 1.0 / 60, now);
+        if (nextFrameAt > now) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(nextFrameAt - now));
     }
 
     /// <summary>A text outside the views (the boot's status line) is shown as it changes.</summary>
