@@ -84,6 +84,7 @@ public class StateFirstBoot : BaseState
 	{
 		System.Collections.Generic.List<Hello.Dependency.IDependency> dependencies = new System.Collections.Generic.List<Hello.Dependency.IDependency>();
 		dependencies.Add(new DependencyGUI(session));
+		dependencies.Add(new DependencyArena(session, Arena.Dojang));
 		return dependencies;
 	}
 }

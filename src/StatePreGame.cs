@@ -18,6 +18,17 @@ public class StatePreGame : BaseState
 		runner = r;
 	}
 
+	/// <summary>
+	/// The VS cards show both fighters for a few seconds before the avatars step in.
+	/// </summary>
+	public override void Begin()
+	{
+		connectionHandling = new ConnectionHandling(viewManager, ClickedOkInDisconnectView);
+		viewManager.AddToActiveViews<ViewPreGameBackground>();
+		viewManager.AddToActiveViews<ViewPreGame>().UpdateView(session, runner);
+		startTime = Time.realtimeSinceStartup + 3.0f;
+	}
+
 	void ClickedOkInDisconnectView()
 	{
 		GoogleAnalyticsTkd.Disconnected("Lobby");

@@ -19,5 +19,9 @@ namespace tkd {
         public const byte NextRound = PreGameStep;
         /// <summary>From the idle after the last round: the score board, or the golden point on a draw.</summary>
         public const byte EndMatch = (byte)'h';
+        /// <summary>From the score board: both players want another match.</summary>
+        public const byte Replay = (byte)'r';
+        /// <summary>From the score board: the winner's dance, Dance + 0 to Dance + 2.</summary>
+        public const byte Dance = (byte)'j';
     }
 }

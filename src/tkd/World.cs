@@ -16,6 +16,8 @@ namespace tkd {
         public Avatar[] Avatars = new Avatar[2];
         /// <summary>The arena chosen in the options (global Arena as a byte), 0xff until one is.</summary>
         public byte ArenaIndex = 0xff;
+        /// <summary>The dance the winner picked on the score board, 0xff until one is.</summary>
+        public byte Dance = 0xff;
         /// <summary>What happened in the last frame.</summary>
         public readonly List<Event> Events = new List<Event>();
 
@@ -43,6 +45,7 @@ namespace tkd {
             Phase = other.Phase;
             Frame = other.Frame;
             ArenaIndex = other.ArenaIndex;
+            Dance = other.Dance;
             Array.Copy(other.Avatars, Avatars, 2);
             Array.Copy(other.players, players, 2);
             Array.Copy(other.options, options, 2);
@@ -127,7 +130,19 @@ namespace tkd {
                     break;
 
                 case SimulationPhase.Scoreboard:
-                    if (arena.FramesLeft == 0) {
+                case SimulationPhase.Ended:
+                    for (int i = 0; i < 2; i++) {
+                        byte action = i == 0 ? p0.Action : p1.Action;
+                        if (action >= Action.Dance && action < Action.Dance + 3 && players[i].Score > players[1 - i].Score) {
+                            Dance = (byte)(action - Action.Dance);
+                        }
+                    }
+                    if (Both(p0, p1, Action.Replay)) {
+                        players[0].Score = players[1].Score = 0;
+                        Dance = 0xff;
+                        StartRound(0, false);
+                        Enter(SimulationPhase.Improvise, ArenaSim.IMPROVISE_FRAMES);
+                    } else if (Phase == SimulationPhase.Scoreboard && arena.FramesLeft == 0) {
                         Enter(SimulationPhase.Ended, 0);
                     }
                     break;
