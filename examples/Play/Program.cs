@@ -61,6 +61,13 @@ public static class Program
                 break;
             case "hold":
             case "release":
+                KeyCode key;
+                if (Enum.TryParse(argument, true, out key) && !int.TryParse(argument, out _))
+                {
+                    Input.SetKey(key, words[0] == "hold");
+                    Engine.Frames(1);
+                    break;
+                }
                 Find(argument);
                 held.Remove(argument);
                 if (words[0] == "hold") held.Add(argument);
@@ -68,7 +75,7 @@ public static class Program
                 Engine.Frames(1);
                 break;
             case "key":
-                KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), argument, true);
+                key = (KeyCode)Enum.Parse(typeof(KeyCode), argument, true);
                 Input.SetKey(key, true);
                 Engine.Frames(1);
                 Input.SetKey(key, false);

@@ -150,6 +150,9 @@ namespace tkd {
         }
 
         void Enter(SimulationPhase phase, int length) {
+            if (phase == SimulationPhase.RoundIdle || phase == SimulationPhase.Scoreboard) {
+                Log.Write((phase == SimulationPhase.RoundIdle ? "Round " + (arena.Round + 1) + " over: " : "Match over: ") + players[0].Score + " - " + players[1].Score);
+            }
             Phase = phase;
             arena.PhaseFrame = 0;
             arena.PhaseLength = length;
