@@ -23,8 +23,12 @@ public unsafe class MatchTests
             var runner = Game.Boot("{\"name\":\"Kim\",\"hasPlayerFirstBoot\":true}");
             Game.Until<StateHome>(runner, 30);
             Engine.Frames(30);
-            Game.Click("ViewStoryPopup/Board/ButtonOk");
-            Engine.Frames(30);
+            // The welcome popup shows once per process (StateHome's static flag).
+            if (runner.session.viewManager.GetView<ViewStoryPopup>().state == View.State.SHOWING)
+            {
+                Game.Click("ViewStoryPopup/Board/ButtonOk");
+                Engine.Frames(30);
+            }
             Game.Click("ViewHome/ButtonSolo");
             Game.Until<StateSelectTournament>(runner, 60);
             Engine.Frames(60);
