@@ -33,7 +33,11 @@ namespace UnityEngine {
             set { assetsPath = value; }
         }
 
+        /// <summary>Forgets the loaded assets; objects that still hold one see it destroyed, as after the engine stopped.</summary>
         internal static void ClearCache() {
+            foreach (Object asset in cache.Values) {
+                asset.destroyed = true;
+            }
             cache.Clear();
         }
 
