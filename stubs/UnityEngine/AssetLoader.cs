@@ -81,10 +81,11 @@ namespace UnityEngine {
             }
         }
 
-        static GameObject Build(JsonElement e, Transform parent, List<Pending> pending) {
-            GameObject go;
+        static GameObject Build(JsonElement e, Transform parent, List<Pending> pending, GameObject go = null) {
             JsonElement value;
-            if (e.TryGetProperty("prefab", out value)) {
+            if (go != null) {
+                // Merged into an object that is already there.
+            } else if (e.TryGetProperty("prefab", out value)) {
                 GameObject prefab = Load(value.GetString(), typeof(GameObject)) as GameObject;
                 if (prefab == null) {
                     throw new InvalidDataException("No prefab " + value.GetString());
@@ -114,33 +115,11 @@ namespace UnityEngine {
                     if (!child.TryGetProperty("prefab", out childName) && child.TryGetProperty("name", out childName)) {
                         existing = go.transform.children.Find(t => t.name == childName.GetString());
                     }
-                    if (existing != null) {
-                        Merge(child, existing.gameObject, pending);
-                    } else {
-                        Build(child, go.transform, pending);
-                    }
+                    // A child that a prefab copy already has: its entries add to or override it.
+                    Build(child, existing == null ? go.transform : null, pending, existing == null ? null : existing.gameObject);
                 }
             }
             return go;
-        }
-
-        /// <summary>A child that a prefab copy already has: its entries add to or override it.</summary>
-        static void Merge(JsonElement e, GameObject go, List<Pending> pending) {
-            JsonElement value;
-            if (e.TryGetProperty("active", out value)) go.activeSelfRaw = value.GetBoolean();
-            if (e.TryGetProperty("position", out value)) go.transform.localPosition = (Vector3)ReadValue(value, typeof(Vector3), null);
-            if (e.TryGetProperty("components", out value)) {
-                foreach (JsonElement c in value.EnumerateArray()) {
-                    Type type = FindType(c.GetProperty("type").GetString());
-                    Component component = go.components.FirstOrDefault(x => x.GetType() == type) ?? go.AddComponent(type);
-                    pending.Add(new Pending { target = component, json = c });
-                }
-            }
-            if (e.TryGetProperty("children", out value)) {
-                foreach (JsonElement child in value.EnumerateArray()) {
-                    Build(child, go.transform, pending);
-                }
-            }
         }
 
         // ---- Resources ----
