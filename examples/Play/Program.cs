@@ -37,6 +37,7 @@ public static class Program
             {
                 Console.WriteLine("! " + e.Message);
             }
+            PrintHeard();
         }
         PlayerPrefs.Save();
         Console.WriteLine("Quit");
@@ -106,6 +107,16 @@ public static class Program
                 break;
         }
         return true;
+    }
+
+    static int heardCount;
+
+    /// <summary>The sounds a listener heard since the last command (muted ones are not heard).</summary>
+    static void PrintHeard()
+    {
+        List<string> heard = AudioSource.heard;
+        if (heard.Count > heardCount) Console.WriteLine("(heard " + string.Join(", ", heard.Skip(heardCount)) + ")");
+        heardCount = heard.Count;
     }
 
     /// <summary>A text outside the views (the boot's status line) is shown as it changes.</summary>

@@ -27,7 +27,17 @@ public static class ScreenView
         }
         foreach (tk2dUIItem item in go.GetComponentsInChildren<tk2dUIItem>(false))
         {
-            Console.WriteLine("  button " + PathOf(item.gameObject));
+            // A toggle shows its off look through an active "Disabled" child.
+            bool off = false;
+            foreach (Transform child in item.transform) off |= child.name == "Disabled" && child.gameObject.activeSelf;
+            Console.WriteLine("  button " + PathOf(item.gameObject) + (off ? " (off)" : ""));
+        }
+        foreach (AvatarController avatar in go.GetComponentsInChildren<AvatarController>(false))
+        {
+            // The avatar's shown body mesh and the animation it plays.
+            string body = "";
+            foreach (SkinnedMeshRenderer mesh in avatar.GetComponentsInChildren<SkinnedMeshRenderer>(false)) body += mesh.gameObject.name + " ";
+            Console.WriteLine("  avatar " + PathOf(avatar.gameObject) + ": " + body + avatar.AnimationName);
         }
     }
 

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace tkd {
     public static class Version {
-        public static System.Version AssemblyVersion { get; set; }
+        public static System.Version AssemblyVersion { get { return typeof(Version).Assembly.GetName().Version; } }
         public static System.Version BundleVersion { get; set; }
     }
 }

@@ -33,7 +33,9 @@ namespace UnityEngine {
             set { assetsPath = value; }
         }
 
+        /// <summary>The dropped assets count as destroyed: a script's reference to one reads as null and loads it anew.</summary>
         internal static void ClearCache() {
+            foreach (Object asset in cache.Values) asset.destroyed = true;
             cache.Clear();
         }
 

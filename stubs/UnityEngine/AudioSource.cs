@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace UnityEngine {
     /// <summary>Plays nothing aloud: knows its clip, volume and mute, and plays for as long as its clip lasts.</summary>
     public sealed class AudioSource : Behaviour {
-        /// <summary>Each clip started while neither muted nor silent, by name (what a listener would hear).</summary>
+        /// <summary>Each clip started, or unmuted while playing, when neither muted nor silent, by name (what a listener would hear).</summary>
         public static readonly List<string> heard = new List<string>();
 
         float start = -1;
@@ -12,7 +12,16 @@ namespace UnityEngine {
 
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
-        public bool mute { get; set; }
+        bool _mute;
+        /// <summary>Unmuting a source that is still playing makes the rest of its clip heard.</summary>
+        public bool mute {
+            get { return _mute; }
+            set {
+                bool unmuted = _mute && !value;
+                _mute = value;
+                if (unmuted && isPlaying) Hear(clip);
+            }
+        }
         public float pitch { get; set; } = 1;
         public float volume { get; set; } = 1;
 
