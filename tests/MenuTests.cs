@@ -2,74 +2,40 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text.Json;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The game run from its Boot scene as the host runs it, tapped through its menus.</summary>
+/// <summary>Taps through the menus of a run that Game (tests/Game.cs) started.</summary>
 static class Menus
 {
     public const string Kim = @"{""name"":""Kim"",""hasPlayerFirstBoot"":true";
 
-    /// <summary>A fresh prefs file holding the given PlayerInfo JSON.</summary>
-    public static string Prefs(string playerInfo)
-    {
-        string file = Path.GetTempFileName();
-        File.WriteAllText(file, JsonSerializer.Serialize(new Dictionary<string, string> { { "PlayerInfo", playerInfo } }));
-        return file;
-    }
+    static ApplicationRunner runner;
 
-    /// <summary>Boots on the prefs file and waits on home with its story popup (once a process) closed.</summary>
-    public static void Boot(string prefs)
+    /// <summary>The run on home, its story popup (shown once a process) closed.</summary>
+    public static void Home(ApplicationRunner run)
     {
-        Engine.Reset();
-        PlayerPrefs.path = prefs;
-        AudioSource.heard.Clear();
-        Engine.Start("Boot");
+        runner = run;
         Until<StateHome>();
         if (Views.OfType<ViewStoryPopup>().Any()) Tap("ViewStoryPopup/Board/ButtonOk");
+        AudioSource.heard.Clear();
     }
 
-    public static ApplicationSession Session
-    {
-        get { return ((ApplicationRunner)UnityEngine.Object.FindObjectOfType(typeof(ApplicationRunner))).session; }
-    }
-
-    public static BaseState State
-    {
-        get { return ((ApplicationRunner)UnityEngine.Object.FindObjectOfType(typeof(ApplicationRunner))).currentState; }
-    }
-
-    public static IList<View> Views
-    {
-        get { return ((ViewManager)UnityEngine.Object.FindObjectOfType(typeof(ViewManager))).activeViews; }
-    }
+    public static ApplicationSession Session { get { return runner.session; } }
+    public static BaseState State { get { return runner.currentState; } }
+    public static IList<View> Views { get { return runner.session.viewManager.activeViews; } }
 
     public static void Until<T>() where T : BaseState
     {
-        for (int i = 0; !(State is T); i++)
-        {
-            Assert.True(i < 3000, "never reached " + typeof(T).Name);
-            Engine.Frame();
-        }
+        Game.Until<T>(runner);
         Engine.Frames(30);
     }
 
-    /// <summary>A tap on the active button at a path suffix, then half a second.</summary>
+    /// <summary>A tap, then half a second for the views' transitions.</summary>
     public static void Tap(string path)
     {
-        GameObject go = Engine.Roots().SelectMany(r => r.GetComponentsInChildren<Transform>(false)).Select(t => t.gameObject)
-            .First(g => ("/" + PathOf(g)).EndsWith("/" + path));
-        tk2dUIItem item = go.GetComponent<tk2dUIItem>();
-        item.SimulateDown();
-        item.SimulateUp();
-        item.SimulateClick();
+        Game.Click(path);
         Engine.Frames(30);
-    }
-
-    static string PathOf(GameObject go)
-    {
-        return go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
     }
 
     public static string[] Texts<T>() where T : View
@@ -105,8 +71,7 @@ public class MenuTests
     [Fact]
     public void TheNameAndSoundSettingsOfARunAreWhatTheNextRunShows()
     {
-        string prefs = Menus.Prefs(Menus.Kim + "}");
-        Menus.Boot(prefs);
+        Menus.Home(Game.Boot(Menus.Kim + "}"));
         Menus.Tap("ButtonSelectCharacter");
         Menus.Tap("ButtonChangeName");
         Menus.Type("Bob_12 3xyzAbcdef");
@@ -131,7 +96,7 @@ public class MenuTests
         Assert.True(Menus.IsOff("ButtonSound") && Menus.IsOff("ButtonMusic"));
         Assert.Empty(Engine.exceptions);
 
-        Menus.Boot(prefs);
+        Menus.Home(Game.Restart());
         Assert.Contains("Player", Menus.Texts<ViewHome>());
         Assert.Equal(0, Menus.Session.playerInfo.avatar);
         Menus.Tap("ButtonOptions");
@@ -144,7 +109,7 @@ public class MenuTests
     [Fact]
     public void SettingsMailFeedbackRestorePurchasesAndPlayTheCreditsBackToSettings()
     {
-        Menus.Boot(Menus.Prefs(Menus.Kim + "}"));
+        Menus.Home(Game.Boot(Menus.Kim + "}"));
         Menus.Tap("ButtonOptions");
         Assert.Contains("(Stand-in device)", Menus.Views.OfType<ViewSettings>().Single().textLowQuality.text);
 
@@ -174,7 +139,7 @@ public class MenuTests
     [Fact]
     public void AfterARestartWithSoundOffButtonsAreSilentUntilSoundIsTurnedOn()
     {
-        Menus.Boot(Menus.Prefs(Menus.Kim + @",""hasTurnedOffSoundEffects"":true}"));
+        Menus.Home(Game.Boot(Menus.Kim + @",""hasTurnedOffSoundEffects"":true}"));
         Menus.Tap("ButtonOptions");
         Assert.DoesNotContain("gui_Button", AudioSource.heard);
         Engine.Frames(60);

@@ -23,7 +23,7 @@ public class StoreTests
     [Fact]
     public void AnUnpaidPlayerIsOfferedTheGameForMexicoAndAHarderDojangOpponentAndBuyingItFails()
     {
-        Menus.Boot(Menus.Prefs(Menus.Kim + @",""mexico"":true}"));
+        Menus.Home(Game.Boot(Menus.Kim + @",""mexico"":true}"));
         Menus.Tap("ButtonSolo");
         Engine.Frames(120);
         Menus.Tap("ViewSelectTournament/Button2");
@@ -46,14 +46,13 @@ public class StoreTests
         Unibiller.RecordPurchaseForTest(Store.UnlockId, 1);
         try
         {
-            string prefs = Menus.Prefs(Menus.Kim + @",""mexico"":true}");
-            Menus.Boot(prefs);
+            Menus.Home(Game.Boot(Menus.Kim + @",""mexico"":true}"));
             Menus.Tap("ButtonSelectCharacter");
             Menus.Tap("ViewSelectCharacter/Button3");
             Menus.Tap("ViewSelectCharacter/ButtonBack");
             Assert.IsType<StateHome>(Menus.State);
 
-            Menus.Boot(prefs);
+            Menus.Home(Game.Restart());
             Assert.Equal(2, Menus.Session.playerInfo.avatar);
             Assert.Contains(Menus.Views.OfType<ViewHome3d>().Single().GetComponentsInChildren<SkinnedMeshRenderer>(false), m => m.name == "Body2");
             Menus.Tap("ButtonSolo");
