@@ -30,7 +30,7 @@ public partial class StateGame : BaseState
         if (isTutorial) {
             session.playerInfo.hasPlayedTutorial = true;
             session.playerInfo.Save();
-            Tutorial tutorial = viewManager.GetView<ViewTutorial>().gameObject.AddComponent<Tutorial>();
+            Tutorial tutorial = viewManager.AddToActiveViews<ViewTutorial>().gameObject.AddComponent<Tutorial>();
             tutorial.Init(Resources.Load(TutorialResource, typeof(TutorialStep)) as TutorialStep, viewManager, session);
         }
     }

@@ -24,6 +24,7 @@ public class StatePreGame : BaseState
 	public override void Begin()
 	{
 		connectionHandling = new ConnectionHandling(viewManager, ClickedOkInDisconnectView);
+		viewManager.RemoveAllActiveViews();
 		viewManager.AddToActiveViews<ViewPreGameBackground>();
 		viewManager.AddToActiveViews<ViewPreGame>().UpdateView(session, runner);
 		startTime = Time.realtimeSinceStartup + 3.0f;

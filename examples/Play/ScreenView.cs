@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-/// <summary>What the player sees: the active views in order, with their visible texts and buttons.</summary>
+/// <summary>What the player sees: the active views in order, with their visible texts, sprites, buttons and HUD buttons.</summary>
 public static class ScreenView
 {
     public static void Print()
@@ -25,6 +25,16 @@ public static class ScreenView
         {
             if (!string.IsNullOrEmpty(text.text)) Console.WriteLine("  text   " + PathOf(text.gameObject) + ": " + text.text.Replace("\n", " / "));
         }
+        var sprites = new System.Collections.Generic.List<string>();
+        foreach (tk2dBaseSprite sprite in go.GetComponentsInChildren<tk2dBaseSprite>(false))
+        {
+            if (sprite.color.a > 0 && !ScaledAway(sprite.transform)) sprites.Add(sprite.name);
+        }
+        if (sprites.Count > 0) Console.WriteLine("  sprites " + string.Join(", ", sprites));
+        foreach (HoverButton hover in go.GetComponentsInChildren<HoverButton>(false))
+        {
+            Console.WriteLine("  hold   " + PathOf(hover.gameObject) + (hover.IsTouchDown ? " (held)" : ""));
+        }
         foreach (tk2dUIItem item in go.GetComponentsInChildren<tk2dUIItem>(false))
         {
             // A toggle shows its off look through an active "Disabled" child.
@@ -39,6 +49,16 @@ public static class ScreenView
             foreach (SkinnedMeshRenderer mesh in avatar.GetComponentsInChildren<SkinnedMeshRenderer>(false)) body += mesh.gameObject.name + " ";
             Console.WriteLine("  avatar " + PathOf(avatar.gameObject) + ": " + body + avatar.AnimationName);
         }
+    }
+
+    /// <summary>A sprite scaled to nothing (a lock opened by its animation) is not seen.</summary>
+    static bool ScaledAway(Transform t)
+    {
+        for (; t != null; t = t.parent)
+        {
+            if (t.localScale.x == 0 || t.localScale.y == 0) return true;
+        }
+        return false;
     }
 
     public static string PathOf(GameObject go)
