@@ -65,7 +65,7 @@ public partial class StateScoreBoard : BaseState
             if (session.tournament.isWon)
             {
                 GoogleAnalyticsTkd.TournamentChampion(session.tournament.arena);
-                if (session.tournament.arena == Arena.Dojang || session.tournament.arena == Arena.Iran || session.tournament.arena == Arena.Iran_Night)
+                if (session.tournament.arena == Arena.Iran || session.tournament.arena == Arena.Iran_Night)
                 {
                     session.playerInfo.Unlock(Arena.Mexico, true);
                     session.playerInfo.Save();
