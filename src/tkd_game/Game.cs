@@ -174,11 +174,15 @@ namespace tkd_game {
                 for (; confirmedFrames < link.Local.Count && confirmedFrames < link.Remote.Count; confirmedFrames++) {
                     StepBoth(world, link.Local[confirmedFrames], link.Remote[confirmedFrames], true);
                 }
+                // The prediction is stepped again next time: only the confirmed world logs.
+                var log = Log.logCallback;
+                Log.logCallback = null;
                 predicted.CopyFrom(world);
                 var guess = link.Remote.Count > 0 ? link.Remote[link.Remote.Count - 1] : new Input2();
                 for (int f = confirmedFrames; f < link.Local.Count; f++) {
                     StepBoth(predicted, link.Local[f], guess, false);
                 }
+                Log.logCallback = log;
             }
             link.Send();
         }
