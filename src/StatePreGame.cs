@@ -30,6 +30,17 @@ public class StatePreGame : BaseState
 		startTime = Time.realtimeSinceStartup + 3.0f;
 	}
 
+	/// <summary>
+	/// A LAN match loads the arena the host chose (a local match's arena came with the state before).
+	/// </summary>
+	public override System.Collections.Generic.IList<Hello.Dependency.IDependency> GetDependencies()
+	{
+		var dependencies = new System.Collections.Generic.List<Hello.Dependency.IDependency>();
+		if (runner.isNetworked)
+			dependencies.Add(new DependencyArena(session, runner.confirmedState.ArenaIndex));
+		return dependencies;
+	}
+
 	void ClickedOkInDisconnectView()
 	{
 		GoogleAnalyticsTkd.Disconnected("Lobby");

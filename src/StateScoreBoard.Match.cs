@@ -51,7 +51,8 @@ public partial class StateScoreBoard : BaseState
         {
             view.buttonReplay.Click = OnClickedReplayInDojan;
         }
-        else if (session.playerInfo.isAllowedToJoin(session.opponentId, session))
+        // The host of a LAN match has no opponent id (only the joiner counts free matches).
+        else if (session.opponentId == null || session.playerInfo.isAllowedToJoin(session.opponentId, session))
         {
             view.buttonReplay.Click = OnClickedReplayInNetwork;
         }
