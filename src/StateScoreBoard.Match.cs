@@ -33,7 +33,9 @@ public partial class StateScoreBoard : BaseState
 
         view = viewManager.AddToActiveViews<ViewResult>();
         view.inputEnabled = false;
-        view.groupYouWin.gameObject.SetActive(won);
+        // The board with the scores is under YouWin for either result; only its label tells.
+        view.TextWin.transform.parent.gameObject.SetActive(won);
+        view.TextLose.transform.parent.gameObject.SetActive(!won);
         view.groupYouLose.gameObject.SetActive(!won);
         view.gameScore[0].text = localPlayer->Score.ToString();
         view.gameScore[1].text = opponentPlayer->Score.ToString();

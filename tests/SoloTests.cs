@@ -84,7 +84,7 @@ public unsafe class SoloTests : IDisposable
             else Hold();
         }
         Hold();
-        Assert.Equal(win, session.viewManager.GetView<ViewResult>().groupYouWin.gameObject.activeSelf);
+        Assert.Equal(win, session.viewManager.GetView<ViewResult>().TextWin.gameObject.activeInHierarchy);
         Engine.Frames(180);
         Game.Click("ViewResult/ButtonOK");
         Game.Until<StateTournamentProgression>(runner, 600);
