@@ -215,6 +215,8 @@ public unsafe class SoloTests : IDisposable
         Game.Click("ButtonOpponent1");
         Game.Until<StateGame>(runner, 600);
         Assert.Equal(GameMode.Tutorial, session.gameSession.mode);
+        // The fighters speak with this match's voices (slot 1 is the training opponent, Coach Park).
+        Assert.Equal(OpponentDefinition.Voice.Male1, ((AudioHandler)UnityEngine.Object.FindObjectOfType(typeof(AudioHandler))).Player1Voice);
         Assert.Equal(8388608, ArenaSim.ARENA_FRAMES);
         for (int n = 0; session.stateGame.GameRunner.confirmedPhase != SimulationPhase.Arena; n++, Engine.Frame()) Assert.True(n < 400);
 
