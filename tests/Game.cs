@@ -38,6 +38,26 @@ static class Game
         return (T)runner.currentState;
     }
 
+    /// <summary>The run on home, its welcome popup (shown once a process: StateHome's static flag) closed.</summary>
+    public static void Home(ApplicationRunner runner)
+    {
+        Until<StateHome>(runner, 30);
+        Engine.Frames(30);
+        if (runner.session.viewManager.GetView<ViewStoryPopup>().state == View.State.SHOWING)
+        {
+            Click("ViewStoryPopup/Board/ButtonOk");
+            Engine.Frames(30);
+        }
+    }
+
+    /// <summary>Fingers on these HUD buttons, none on any other.</summary>
+    public static void Hold(params string[] buttons)
+    {
+        var touches = new Vector2[buttons.Length];
+        for (int i = 0; i < buttons.Length; i++) touches[i] = Find("ViewHud/" + buttons[i]).transform.position;
+        Input.SetTouches(touches);
+    }
+
     /// <summary>A tap on the active object whose path ends with the given path.</summary>
     public static void Click(string path)
     {

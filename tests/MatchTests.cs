@@ -3,13 +3,6 @@ using Xunit;
 
 public unsafe class MatchTests
 {
-    static void Hold(params string[] buttons)
-    {
-        var touches = new Vector2[buttons.Length];
-        for (int i = 0; i < buttons.Length; i++) touches[i] = Game.Find("ViewHud/" + buttons[i]).transform.position;
-        Input.SetTouches(touches);
-    }
-
     /// <summary>
     /// A paying player's training-hall match: held HUD buttons fight, the HUD shows score and
     /// time, pause and resume, and the score board's OK returns to the opponents.
@@ -21,14 +14,7 @@ public unsafe class MatchTests
         try
         {
             var runner = Game.Boot("{\"name\":\"Kim\",\"hasPlayerFirstBoot\":true}");
-            Game.Until<StateHome>(runner, 30);
-            Engine.Frames(30);
-            // The welcome popup shows once per process (StateHome's static flag).
-            if (runner.session.viewManager.GetView<ViewStoryPopup>().state == View.State.SHOWING)
-            {
-                Game.Click("ViewStoryPopup/Board/ButtonOk");
-                Engine.Frames(30);
-            }
+            Game.Home(runner);
             Game.Click("ViewHome/ButtonSolo");
             Game.Until<StateSelectTournament>(runner, 60);
             Engine.Frames(60);
@@ -42,9 +28,9 @@ public unsafe class MatchTests
 
             Game.Until<StateGame>(runner);
             for (int n = 0; n < 400 && runner.session.stateGame.GameRunner.confirmedPhase != tkd.SimulationPhase.Arena; n++) Engine.Frame();
-            Hold("ButtonRight");
+            Game.Hold("ButtonRight");
             Engine.Frames(40);
-            Hold("ButtonAttackHigh");
+            Game.Hold("ButtonAttackHigh");
             Engine.Frames(120);
             var game = runner.session.stateGame.GameRunner;
             int score = game.confirmedState.Player(0)->Score;

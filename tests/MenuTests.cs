@@ -16,8 +16,7 @@ static class Menus
     public static void Home(ApplicationRunner run)
     {
         runner = run;
-        Until<StateHome>();
-        if (Views.OfType<ViewStoryPopup>().Any()) Tap("ViewStoryPopup/Board/ButtonOk");
+        Game.Home(run);
         AudioSource.heard.Clear();
     }
 

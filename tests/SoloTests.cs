@@ -30,14 +30,7 @@ public unsafe class SoloTests : IDisposable
             PlayerPrefs.Save();
             runner = Game.Restart();
         }
-        Game.Until<StateHome>(runner, 30);
-        Engine.Frames(30);
-        // The welcome popup shows once per process (StateHome's static flag).
-        if (session.viewManager.GetView<ViewStoryPopup>().state == View.State.SHOWING)
-        {
-            Game.Click("ViewStoryPopup/Board/ButtonOk");
-            Engine.Frames(30);
-        }
+        Game.Home(runner);
     }
 
     void SelectArena(Arena arena)
@@ -46,11 +39,6 @@ public unsafe class SoloTests : IDisposable
         Game.Until<StateSelectTournament>(runner, 10);
         Engine.Frames(90);
         Game.Click("ViewSelectTournament/Button" + ((int)arena + 1));
-    }
-
-    static void Hold(params string[] buttons)
-    {
-        Input.SetTouches(buttons.Select(b => (Vector2)Game.Find("ViewHud/" + b).transform.position).ToArray());
     }
 
     static string Text(string path)
@@ -78,12 +66,12 @@ public unsafe class SoloTests : IDisposable
             Assert.True(n < 16000, "the match did not end");
             World world = game.GameRunner.confirmedState;
             Player me = *world.Player(0);
-            if (!win || game.GameRunner.confirmedPhase != SimulationPhase.Arena) Hold();
-            else if (world.Player(1)->Position.x - me.Position.x > Real.Ratio(150, 100)) Hold("ButtonRight");
-            else if (me.Move == MoveType.ST_Idle && n % 2 == 0) Hold("ButtonAttackHigh");
-            else Hold();
+            if (!win || game.GameRunner.confirmedPhase != SimulationPhase.Arena) Game.Hold();
+            else if (world.Player(1)->Position.x - me.Position.x > Real.Ratio(150, 100)) Game.Hold("ButtonRight");
+            else if (me.Move == MoveType.ST_Idle && n % 2 == 0) Game.Hold("ButtonAttackHigh");
+            else Game.Hold();
         }
-        Hold();
+        Game.Hold();
         Assert.Equal(win, session.viewManager.GetView<ViewResult>().TextWin.gameObject.activeInHierarchy);
         Engine.Frames(180);
         Game.Click("ViewResult/ButtonOK");
@@ -191,9 +179,9 @@ public unsafe class SoloTests : IDisposable
     void Try(params string[] buttons)
     {
         Assert.Null(Instruction());
-        Hold(buttons);
+        Game.Hold(buttons);
         for (int n = 0; !tutorial.IsShowingGood; n++, Engine.Frame()) Assert.True(n < 300, "no Good for " + buttons[0]);
-        Hold();
+        Game.Hold();
         for (int n = 0; tutorial.IsShowingGood; n++, Engine.Frame()) Assert.True(n < 120);
     }
 
@@ -247,16 +235,16 @@ public unsafe class SoloTests : IDisposable
         for (int n = 0; world.Player(1)->Position.x - world.Player(0)->Position.x > Real.Ratio(120, 100); n++, Engine.Frame())
         {
             Assert.True(n < 300);
-            Hold("ButtonRight");
+            Game.Hold("ButtonRight");
         }
         int score = world.Player(0)->Score;
         for (int n = 0; world.Player(0)->Score == score; n++, Engine.Frame())
         {
             Assert.True(n < 300);
-            Hold(n % 30 == 0 ? new[] { "ButtonAttackLow" } : new string[0]);
+            Game.Hold(n % 30 == 0 ? new[] { "ButtonAttackLow" } : new string[0]);
         }
         Assert.Equal(score + ArenaSim.BODY_POINTS, world.Player(0)->Score);
-        Hold();
+        Game.Hold();
         Engine.Frames(180);
         Assert.False(tutorial.IsShowingGood);
         Assert.Null(Instruction());
