@@ -174,7 +174,8 @@ public static class Program
         {
             foreach (Transform t in root.GetComponentsInChildren<Transform>(false))
             {
-                if (ScreenView.PathOf(t.gameObject).EndsWith(path) && (ScreenView.PathOf(t.gameObject) == path || ScreenView.PathOf(t.gameObject).EndsWith("/" + path)))
+                string full = ScreenView.PathOf(t.gameObject);
+                if (full == path || full.EndsWith("/" + path))
                 {
                     return t.gameObject;
                 }
