@@ -6,7 +6,6 @@ using Xunit;
 /// <summary>
 /// The computer opponent (player 1) read from the behaviour files, against the same scripted player.
 /// </summary>
-[Collection("ArenaFrames")]
 public class AiTests
 {
     /// <summary>Steps in, kicks high and keeps a guard up, every 90 frames.</summary>
@@ -32,25 +31,6 @@ public class AiTests
     }
 
     [Fact]
-    public unsafe void ThePassiveOpponentNeitherAttacksNorBlocks()
-    {
-        var m = Play("passive", Pressing, 1);
-        Assert.Equal(0, Attacks(m) + m.Count(EventType.FocusAttackStarted, 1) + Blocks(m));
-        Assert.True(m.P(0).Score > 0);
-        Assert.Equal(0, m.P(1).Score);
-    }
-
-    [Fact]
-    public void TheExtremeOpponentAttacksMoreAndSoonerThanTheEasyOne()
-    {
-        var easy = Play("easy", f => new Input2(), 3);
-        var extreme = Play("extreme", f => new Input2(), 3);
-        Assert.True(Attacks(extreme) > 3 * Attacks(easy));
-        Assert.True(extreme.First(EventType.AttackStarted, 1) < easy.First(EventType.AttackStarted, 1));
-        Assert.True(extreme.Count(EventType.FocusAttackStarted, 1) > easy.Count(EventType.FocusAttackStarted, 1));
-    }
-
-    [Fact]
     public unsafe void TheSameMatchEndsAsTheOpponentsNamesSay()
     {
         var passive = Play("passive", Pressing, 3);
@@ -61,10 +41,13 @@ public class AiTests
             m.Step(MatchDriver.Act(tkd.Action.EndMatch));
             Assert.Equal(SimulationPhase.Scoreboard, m.Phase);
         }
-        Assert.Equal(0, passive.P(1).Score);
+        Assert.Equal(0, passive.P(1).Score + Attacks(passive) + passive.Count(EventType.FocusAttackStarted, 1) + Blocks(passive));
         Assert.True(easy.P(0).Score > easy.P(1).Score);
         Assert.True(passive.P(0).Score - passive.P(1).Score > easy.P(0).Score - easy.P(1).Score);
         Assert.True(extreme.P(1).Score > extreme.P(0).Score);
+        Assert.True(Attacks(extreme) > 3 * Attacks(easy));
+        Assert.True(extreme.First(EventType.AttackStarted, 1) < easy.First(EventType.AttackStarted, 1));
+        Assert.True(extreme.Count(EventType.FocusAttackStarted, 1) > easy.Count(EventType.FocusAttackStarted, 1));
         Assert.True(Blocks(extreme) > Blocks(easy));
         Assert.True(extreme.Count(EventType.HitBlockedWithTechnique, 1) > 0);
     }

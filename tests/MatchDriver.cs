@@ -1,31 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using tkd;
 using tkd.State.Arena;
-using tkd_ai_player;
-
-/// <summary>
-/// The simulation's data read straight from Assets/Resources (the game reads it through the engine).
-/// </summary>
-class FileRepository : Repository, ITextResourceRepository
-{
-    static readonly string Root = FindRoot();
-
-    static string FindRoot()
-    {
-        var dir = AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(dir, "Assets", "Resources"))) dir = Path.GetDirectoryName(dir);
-        return Path.Combine(dir, "Assets", "Resources");
-    }
-
-    static byte[] Bytes(string folder, string name) { return File.ReadAllBytes(Path.Combine(Root, folder, name + ".bytes")); }
-
-    public override Anim LoadAnim(string name) { return TkdAnimUtils.DeserializeAnim(Bytes("Animations", name)); }
-    public override Move LoadMove(string name) { return TkdAnimUtils.DeserializeMove(Bytes("Moves", name)); }
-    public override Avatar LoadAvatarNew(string name, bool isAiPlayer = false) { return TkdAnimUtils.DeserializeAvatar(Bytes("Avatars", name)); }
-    public override string LoadText(string path) { return File.ReadAllText(Path.Combine(Root, path + ".txt")); }
-}
 
 /// <summary>
 /// Plays a local match frame by frame, keeping every event with the frame it happened in.
@@ -38,8 +14,9 @@ unsafe class MatchDriver
 
     public MatchDriver(string ai = null)
     {
+        UnityEngine.Engine.Reset();
         ArenaSim.ARENA_FRAMES = RoundFrames;
-        Game = new tkd_game.Game(new tkd_game.GameConfig { repository = new FileRepository(), aiConfigFile = ai });
+        Game = new tkd_game.Game(new tkd_game.GameConfig { repository = new TkdUnityRepository(), aiConfigFile = ai });
         Game.StateConfirmedCallback = w => { foreach (var e in w.Events) Events.Add((w.Frame, e)); };
     }
 

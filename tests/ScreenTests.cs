@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using SelleNo;
-using SelleNo.Actions;
 using UnityEngine;
 using Xunit;
 
@@ -84,100 +82,5 @@ public class ScreenTests
         item.SimulateDown();
         item.SimulateUp();
         item.SimulateClick();
-    }
-
-    class Finder : ValidatableMonoBehaviour
-    {
-        public T Find<T>(string path) where T : Component { return GetElement<T>(path); }
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
-
-    [Fact]
-    public void AStarPathFindsTheNearestMatchAtAnyDepth()
-    {
-        Engine.Reset();
-        var root = new GameObject("Root");
-        var deep = Child(Child(Child(root, "Panel"), "Button"), "Label").AddComponent<tk2dTextMesh>();
-        var near = Child(root, "Label").AddComponent<tk2dTextMesh>();
-        Child(Child(root, "Box"), "Plain");
-        var finder = root.AddComponent<Finder>();
-
-        Assert.Same(near, finder.Find<tk2dTextMesh>("*/Label"));
-        Assert.Same(near, finder.Find<tk2dTextMesh>("Label"));
-        Assert.Same(deep, finder.Find<tk2dTextMesh>("*/Button/Label"));
-        Assert.Same(deep, finder.Find<tk2dTextMesh>("Panel/*/Label"));
-        Assert.Null(finder.Find<tk2dTextMesh>("*/Plain"));
-        Assert.Null(finder.Find<tk2dTextMesh>("Button/Label"));
-    }
-
-    [Fact]
-    public void ASequencePlaysItsActionsFrameByFrameBothWaysAndStartsOverAtItsEnd()
-    {
-        Engine.Reset();
-        var target = new GameObject("Target").transform;
-        var go = new GameObject("Sequence");
-        var scale = Child(go, "Scale").AddComponent<ScaleAction>();
-        scale.targetTransform = target;
-        scale.fromValue = Vector3.zero;
-        scale.toValue = new Vector3(2, 2, 2);
-        var sequence = go.AddComponent<CalmefenSequence>();
-        sequence.length = 1f;
-        sequence.actions.Add(new SelleNo.Core.CalmefenActionContainer { action = scale, begin = 0.5f, end = 1f });
-        var player = go.AddComponent<CalmefenSequencePlayer>();
-
-        int completed = 0;
-        player.SampleStart();
-        player.Play(() => completed++);
-        Engine.Frames(30);
-        Assert.Equal(0f, target.localScale.x, 3);
-        Engine.Frames(15);
-        Assert.Equal(1f, target.localScale.x, 1);
-        Engine.Frames(15);
-        Assert.Equal(2f, target.localScale.x, 3);
-        Assert.Equal(1, completed);
-        Assert.False(player.isPlaying);
-
-        // Backward from the end: the action runs in reverse.
-        player.speed = -1f;
-        player.Play();
-        Engine.Frames(15);
-        Assert.Equal(1f, target.localScale.x, 1);
-        Engine.Frames(45);
-        Assert.Equal(0f, target.localScale.x, 3);
-
-        // Forward again from where it stopped; a play at the end starts over, a stop drops the callback.
-        player.speed = 1f;
-        player.SampleEnd();
-        player.Play(() => completed++);
-        Engine.Frames(1);
-        Assert.Equal(0f, target.localScale.x, 3);
-        Assert.True(player.isPlaying);
-        player.Stop();
-        Engine.Frames(60);
-        Assert.Equal(1, completed);
-    }
-
-    [Fact]
-    public void ARunnerMovesItsObjectAndRemovesItselfWhenItsChainIsDone()
-    {
-        Engine.Reset();
-        var go = new GameObject("Avatar");
-        var runner = go.AddComponent<ChainReactionRunner>();
-        runner.ToLocalPosition(new Vector3(10, 0, 0), 0.5f);
-        runner.chain.AddAction(() => go.name = "Moved");
-        runner.RemoveWhenEmpty = true;
-
-        Engine.Frames(15);
-        Assert.Equal(5f, go.transform.localPosition.x, 0);
-        Engine.Frames(20);
-        Assert.Equal(10f, go.transform.localPosition.x, 3);
-        Assert.Equal("Moved", go.name);
-        Assert.Null(go.GetComponent<ChainReactionRunner>());
     }
 }

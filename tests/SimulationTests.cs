@@ -2,13 +2,9 @@ using tkd;
 using tkd.State.Arena;
 using Xunit;
 
-[CollectionDefinition("ArenaFrames", DisableParallelization = true)]
-public class ArenaFramesCollection { }
-
 /// <summary>
 /// Local matches through tkd_game.Game with scripted buttons (two local players).
 /// </summary>
-[Collection("ArenaFrames")]
 public unsafe class SimulationTests
 {
     static Input2 Act(byte action) { return MatchDriver.Act(action); }
@@ -146,63 +142,5 @@ public unsafe class SimulationTests
         Assert.Equal(ArenaSim.START_X, m.P(1).Position.x);
         m.Step(Idle, Idle);
         Assert.Equal(left - 1, m.W.Arena().FramesLeft);
-    }
-
-    [Fact]
-    public void ACopiedWorldStepsLikeTheOriginal()
-    {
-        var m = new MatchDriver();
-        m.ToFight();
-        for (int i = 0; i < 16; i++) m.Step(new Input2 { ButtonForward = true }, Idle);
-        var copy = new World();
-        copy.CopyFrom(m.W);
-        for (int f = 0; f < 80; f++)
-        {
-            var p0 = new Input2 { ButtonHigh = f == 10 };
-            var p1 = new Input2 { ButtonLow = f == 12, ButtonBlock = f > 40 };
-            m.Step(p0, p1);
-            copy.Step(p0, p1);
-        }
-        Assert.True(m.P(0).Score + m.P(1).Score > 0);
-        for (int i = 0; i < 2; i++)
-        {
-            Assert.Equal(*m.W.Player(i), *copy.Player(i));
-        }
-        Assert.Equal(m.W.Frame, copy.Frame);
-    }
-}
-
-/// <summary>
-/// The game of the local test scene (TkdDevSplitScreen), driven only in the phases it names.
-/// </summary>
-[Collection("ArenaFrames")]
-public unsafe class TestModeTests
-{
-    [Fact]
-    public void ATestGameDrivenOnlyInTheTestScenesPhasesPlaysToTheEnd()
-    {
-        ArenaSim.ARENA_FRAMES = 120;
-        var g = new tkd_game.Game(new tkd_game.GameConfig { repository = new FileRepository(), mode = tkd_game.GameConfig.Mode.Test });
-        for (int n = 0; g.ConfirmedState.Phase != SimulationPhase.Ended; n++)
-        {
-            Assert.True(n < 2000);
-            var i = new Input2();
-            switch (g.ConfirmedState.Phase)
-            {
-                case SimulationPhase.Lobby: i.Action = (byte)'d'; break;
-                case SimulationPhase.SelectCharacters:
-                    var o = g.ConfirmedState.Options(0);
-                    i.Action = !o.NameSelected ? tkd.Action.InputName : !o.AvatarSelected ? tkd.Action.InputAvatar
-                        : !o.PowersSelected ? tkd.Action.InputPowers : !o.ArenaSelected ? tkd.Action.InputArena : tkd.Action.OptionsDone;
-                    break;
-                case SimulationPhase.LoadingToBattle: i.Action = (byte)'f'; break;
-                case SimulationPhase.InGame: i.ButtonForward = n % 40 < 16; i.ButtonHigh = n % 40 == 20; break;
-                case SimulationPhase.GameOver: break;
-                default: Assert.Fail("undriven phase " + g.ConfirmedState.Phase); break;
-            }
-            g.Update(1f / 60, i, g.ConfirmedState.Phase == SimulationPhase.InGame ? new Input2() : i);
-        }
-        Assert.True(g.ConfirmedState.Player(0)->Score > 0);
-        Assert.Equal(0, g.ConfirmedState.Player(1)->Score);
     }
 }

@@ -8,7 +8,6 @@ using Xunit;
 /// A match against the computer through TkdGameRunner on the engine stand-in, as the match states
 /// drive it.
 /// </summary>
-[Collection("ArenaFrames")]
 public unsafe class TkdGameRunnerTests
 {
     [Fact]

@@ -19,7 +19,6 @@ namespace SelleNo {
 
 		public float length {
 			get { return _length; }
-			set { _length = value; }
 		}
 
 		/// <summary>
