@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using tkd;
 using tkd.net2;
 using UdpKit;
@@ -10,7 +11,6 @@ using Action = System.Action;
 /// Two LAN games in one process, talking over loopback, driven as the lobby and the match states
 /// drive their runners.
 /// </summary>
-[Collection("ArenaFrames")]
 public unsafe class LanTests
 {
     static readonly TkdPlayerOptions Lobby = new TkdPlayerOptions();
@@ -52,64 +52,46 @@ public unsafe class LanTests
         });
     }
 
+    /// <summary>
+    /// Kim's game goes from home to the lobby, which lists Ann's game; Kim joins, Ann picks the Dojang
+    /// and both play the same match.
+    /// </summary>
     [Fact]
-    public void BJoinsAsSessionTheHostPicksTheDojangAndBothGamesPlayTheSameMatch()
+    public void FromHomeTheLobbyListsTheHostAndTheJoinerFightsInTheArenaTheHostPicks()
     {
-        Engine.Reset();
-        ArenaSim.ARENA_FRAMES = 300;
-        var a = Start("Ann");
-        var b = Start("Bo");
-        Connect(a, b);
-        Assert.True(a.isHost);
-        Assert.False(b.isHost);
-        Assert.Equal(1, b.localPlayerIndex);
-        // A host is no longer announced.
-        Until(() => Find(b, "Ann") == null, 150, () => { a.Update(); b.Update(); });
-
-        // Arena select: only the host chooses; the client confirms without a choice.
-        var optionsA = new TkdPlayerOptions { Name = "Ann", Avatar = 1, Powers = new byte[] { 0, 1, 2 }, Arena = 0xff };
-        var optionsB = new TkdPlayerOptions { Name = "Bo", Avatar = 2, Powers = new byte[] { 0, 1, 2 }, Arena = 0xff, ArenaSet = true };
-        Until(() => b.PlayerName(0) == "Ann" && a.PlayerName(1) == "Bo", 60, () => { a.Update(optionsA); b.Update(optionsB); });
-        Assert.Equal(NetGameStatus.Running, b.networkStatus);
-        for (int n = 0; n < 30; n++, Engine.Frame()) { a.Update(optionsA); b.Update(optionsB); }
-        Assert.Equal(SimulationPhase.Options, b.confirmedPhase);
-        optionsA.Arena = (byte)Arena.Dojang;
-        optionsA.ArenaSet = true;
-        Until(() => a.confirmedPhase == SimulationPhase.READYTOPLAY && b.confirmedPhase == SimulationPhase.READYTOPLAY, 60, () => { a.Update(optionsA); b.Update(optionsB); });
-        Assert.Equal((byte)Arena.Dojang, b.confirmedState.ArenaIndex);
-        Assert.Equal(2, b.confirmedState.Player(1)->Avatar);
-
-        var step = new Input2 { Action = (byte)TkdActions.PreGameStep };
-        Until(() => a.confirmedPhase == SimulationPhase.Improvise && b.confirmedPhase == SimulationPhase.Improvise, 60, () => { a.Update(step); b.Update(step); });
-
-        // Scripted fight: A steps in and kicks high each second, B kicks low now and then; from
-        // each round's idle both end the match (a draw goes on to the golden point).
+        var game = Game.Boot(@"{""name"":""Kim"",""hasPlayerFirstBoot"":true,""hasSeenLobbyGuide"":true}");
+        Game.Home(game);
+        var host = Start("Ann", "1.0.2");
+        var options = new TkdPlayerOptions { Name = "Ann", Avatar = 1, Powers = new byte[] { 0, 1, 2 }, Arena = 0xff };
         int frame = 0;
-        Func<TkdGameRunner, Input2> script = r => {
-            var input = new Input2();
-            if (r.predictedPhase == SimulationPhase.RoundIdle) input.Action = tkd.Action.EndMatch;
-            else if (r == a) { input.ButtonForward = frame % 60 < 16; input.ButtonHigh = frame % 60 == 30; }
-            else input.ButtonLow = frame % 90 == 45;
-            return input;
+        Action each = () => {
+            SimulationPhase phase = host.confirmedPhase;
+            if (phase == SimulationPhase.Connecting || phase == SimulationPhase.Connected || phase <= SimulationPhase.Options) host.Update(options);
+            else host.Update(new Input2 { Action = phase == SimulationPhase.PreGame ? (byte)TkdActions.PreGameStep : (byte)0,
+                ButtonForward = ++frame % 60 < 16, ButtonHigh = frame % 60 == 30 });
         };
-        Until(() => a.confirmedPhase == SimulationPhase.Scoreboard && b.confirmedPhase == SimulationPhase.Scoreboard, 4000, () => {
-            frame++;
-            a.Update(script(a));
-            b.Update(script(b));
-            Assert.InRange(a.localPredictedFrames, 0, 8);
-        });
-        Assert.True(a.confirmedState.Player(0)->Score > 0);
-        for (int i = 0; i < 2; i++)
-        {
-            Assert.Equal(a.confirmedState.Player(i)->Score, b.confirmedState.Player(i)->Score);
-            Assert.Equal(a.confirmedState.Player(i)->Position.x.ToFloat(), b.confirmedState.Player(i)->Position.x.ToFloat());
-        }
-        // The same frame entered the score board on both.
-        Assert.Equal(a.confirmedState.Frame - a.confirmedState.Arena().PhaseFrame, b.confirmedState.Frame - b.confirmedState.Arena().PhaseFrame);
-        Assert.Equal(NetGameQoS.GOOD, b.networkQoS);
+
+        Game.Click("ViewHome/ButtonMulti");
+        OpponentButton listed = null;
+        Until(() => (listed = Engine.Roots().SelectMany(r => r.GetComponentsInChildren<OpponentButton>(false))
+            .FirstOrDefault(b => b.session != null && b.session.ServerName == Name("Ann"))) != null, 120, each);
+        Assert.Equal("Ann", listed.textName.text);
+        Game.Click(listed.name);
+        Until(() => game.currentState is StateSelectLanArena, 120, each);
+        Until(() => Game.Find("ViewSelectTournamentLan/TextVs").GetComponent<tk2dTextMesh>().text == "Ann vs Kim", 60, each);
+
+        options.Arena = (byte)Arena.Dojang;
+        options.ArenaSet = true;
+        Until(() => game.currentState is StateGame, 600, each);
+        Assert.Equal(Arena.Dojang, game.session.loadedArena.arena);
+        TkdGameRunner joined = game.session.stateGame.GameRunner;
+        Until(() => host.confirmedState.Player(0)->Score > 0, 600, each);
+        Until(() => joined.confirmedState.Frame >= host.confirmedState.Frame, 30, () => { });
+        Assert.Equal(host.confirmedState.Player(0)->Score.ToString("D2"), Game.Find("ViewHud/Player0/Score").GetComponent<tk2dTextMesh>().text);
+        Assert.Equal(NetGameQoS.GOOD, joined.networkQoS);
         Assert.Empty(Engine.exceptions);
-        a.Dispose();
-        b.Dispose();
+        host.Dispose();
+        joined.Dispose();
     }
 
     [Fact]
