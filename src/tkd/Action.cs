@@ -5,7 +5,6 @@ namespace tkd {
     /// (PreGameStep).
     /// </summary>
     public static class Action {
-        public const byte None = 0;
         /// <summary>Held to keep the fight paused.</summary>
         public const byte Pause = 1;
         public const byte InputName = 2;

@@ -24,7 +24,6 @@ namespace tkd {
         public static Real FromFloat(float value) { return new Real { raw = (int)Math.Round(value * OneRaw) }; }
 
         public float ToFloat() { return raw / (float)OneRaw; }
-        public int ToInt() { return raw >> Shift; }
 
         public static Real operator +(Real a, Real b) { return FromRaw(a.raw + b.raw); }
         public static Real operator -(Real a, Real b) { return FromRaw(a.raw - b.raw); }

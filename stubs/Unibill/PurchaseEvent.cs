@@ -1,6 +1,4 @@
 // Stand-in for Unibill, the in-app purchase plug-in: a billing service, not rebuilt; it answers unpaid.
 public class PurchaseEvent {
-    public PurchaseEvent(PurchasableItem item) { PurchasedItem = item; }
-
     public PurchasableItem PurchasedItem { get; private set; }
 }

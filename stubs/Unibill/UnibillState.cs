@@ -1,6 +1,5 @@
 // Stand-in for Unibill, the in-app purchase plug-in: a billing service, not rebuilt; it answers unpaid.
 public enum UnibillState {
     SUCCESS,
-    SUCCESS_WITH_ERRORS,
     CRITICAL_ERROR
 }

@@ -13,10 +13,6 @@ namespace UnityEngine {
             return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
         }
 
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) {
-            return Linear(timeStart, valueStart, timeEnd, valueEnd);
-        }
-
         public float Evaluate(float time) {
             if (keys == null || keys.Length == 0) return 0;
             if (time <= keys[0].time) return keys[0].value;
