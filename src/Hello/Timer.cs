@@ -4,6 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 namespace Hello {
-    public class Timer {
-    }
+	public class Timer {
+	}
 }

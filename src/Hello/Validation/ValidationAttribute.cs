@@ -4,6 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 namespace Hello.Validation {
-    public sealed class ValidationAttribute : System.Attribute {
-    }
+	public sealed class ValidationAttribute : System.Attribute {
+	}
 }

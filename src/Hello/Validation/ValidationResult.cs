@@ -4,6 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 namespace Hello.Validation {
-    public class ValidationResult {
-    }
+	public class ValidationResult {
+	}
 }
