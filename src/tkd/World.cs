@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using tkd.State;
 using tkd.State.Arena;
 
 namespace tkd {

@@ -1,8 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): keeps the values it is given; draws and plays nothing.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
 namespace UnityEngine {
     public enum KeyCode {
         B, DownArrow, E, Escape, I, JoystickButton0, JoystickButton1, JoystickButton4, JoystickButton5, LeftArrow, M, N, Pause, Q, RightArrow, Space, U, W, Y

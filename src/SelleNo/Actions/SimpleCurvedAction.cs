@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace SelleNo.Actions {
 	/// <summary>
 	/// Tweens one value of its target from fromValue to toValue over the action's time.
