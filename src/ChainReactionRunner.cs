@@ -42,9 +42,9 @@ public class ChainReactionRunner : MonoBehaviour
 	/// Queues a move of this object's local position to position, over duration seconds from
 	/// where it is when the move begins.
 	/// </summary>
-	public void ToLocalPosition(Vector3 position, float duration)
+	public void ToLocalPosition(Vector3 pPosition, float pDuration)
 	{
-		_chain.Add(new MoveEvent(transform, position, duration));
+		_chain.Add(new MoveEvent(transform, pPosition, pDuration));
 	}
 
 	void Update()

@@ -11,12 +11,12 @@ public abstract class ValidatableGUIElement : ValidatableMonoBehaviour
 	/// One element per name, at path + name (e.g. "*/TournamentMatch" and "1" give
 	/// "*/TournamentMatch1"), keyed by name; names that find nothing are left out.
 	/// </summary>
-	protected Dictionary<string, T> GetElements<T>(string path, string[] names) where T : Component
+	protected Dictionary<string, T> GetElements<T>(string pPath, string[] pNames) where T : Component
 	{
 		Dictionary<string, T> elements = new Dictionary<string, T>();
-		foreach (string name in names)
+		foreach (string name in pNames)
 		{
-			T element = GetElement<T>(path + name);
+			T element = GetElement<T>(pPath + name);
 			if (element != null)
 			{
 				elements[name] = element;
@@ -29,12 +29,12 @@ public abstract class ValidatableGUIElement : ValidatableMonoBehaviour
 	/// The sequence player on the object with that name at any depth below this element; a
 	/// missing one that is not optional is logged as an error.
 	/// </summary>
-	protected CalmefenSequencePlayer ValidateCalmefenSequencePlayer(string name, bool optional = false)
+	protected CalmefenSequencePlayer ValidateCalmefenSequencePlayer(string pName, bool pOptional = false)
 	{
-		CalmefenSequencePlayer player = GetElement<CalmefenSequencePlayer>("*/" + name);
-		if (player == null && !optional)
+		CalmefenSequencePlayer player = GetElement<CalmefenSequencePlayer>("*/" + pName);
+		if (player == null && !pOptional)
 		{
-			Debug.LogError(GetType().Name + " " + this.name + " has no sequence player named " + name);
+			Debug.LogError(GetType().Name + " " + this.name + " has no sequence player named " + pName);
 		}
 		return player;
 	}

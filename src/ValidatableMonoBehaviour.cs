@@ -27,9 +27,9 @@ public abstract class ValidatableMonoBehaviour : MonoBehaviour, IValidatable
 	/// "*/Board/Text", where "*" stands for any depth, this object's own level included. The
 	/// nearest match that has a T wins; inactive objects count. Returns null when nothing matches.
 	/// </summary>
-	protected T GetElement<T>(string path) where T : Component
+	protected T GetElement<T>(string pPath) where T : Component
 	{
-		foreach (Transform candidate in FindPath(transform, path.Split('/'), 0))
+		foreach (Transform candidate in FindPath(transform, pPath.Split('/'), 0))
 		{
 			T element = candidate.GetComponent<T>();
 			if (element != null)
