@@ -1,9 +1,4 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace Hello.Validation {
-    public sealed class ValidationAttribute : System.Attribute {
-    }
+	public sealed class ValidationAttribute : System.Attribute {
+	}
 }
