@@ -16,7 +16,16 @@ public class NameIdSerializer {
     }
 
     int GetThisDeviceIdHash() {
-        return ("taekwondo" + thisDeviceId).GetHashCode();
+        return StableHash("taekwondo" + thisDeviceId);
+    }
+
+    // The engine's string hash is the same in every run; .NET's is not, and the id must be.
+    static int StableHash(string text) {
+        int hash = 0;
+        foreach (char c in text) {
+            hash = hash * 31 + c;
+        }
+        return hash;
     }
 
     public string playerName {
@@ -55,7 +64,7 @@ public class NameIdSerializer {
                 deviceIdHash = temp;
                 return true;
             } else {
-                deviceIdHash = encodedData.Substring(0, split).GetHashCode();
+                deviceIdHash = StableHash(encodedData.Substring(0, split));
                 return true;
             }
         } else {

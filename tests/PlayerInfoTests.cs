@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 public class PlayerInfoTests
@@ -24,5 +27,34 @@ public class PlayerInfoTests
 
         foreach (var field in fields)
             Assert.Equal(field.GetValue(saved), field.GetValue(loaded));
+    }
+
+    /// <summary>
+    /// An unpaid joiner has one free match against each host, whose announced id is the same in
+    /// every run of its install and differs from another install's.
+    /// </summary>
+    [Fact]
+    public void AnUnpaidJoinerHasOneFreeMatchPerHostOverTheHostsRestarts()
+    {
+        PlayerPrefs.path = null;
+        var bo = new ApplicationSession(null, null);
+        string ann = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
+        File.WriteAllText(ann, "{\"deviceId\":\"42\"}");
+        Func<string, NameIdSerializer> announced = prefs => {
+            PlayerPrefs.path = prefs;
+            var own = new NameIdSerializer();
+            own.GenerateForThisDevice("Ann");
+            PlayerPrefs.Save();
+            var seen = new NameIdSerializer();
+            seen.Decode(own.data);
+            return seen;
+        };
+
+        NameIdSerializer first = announced(ann);
+        Assert.Equal(1279202988, first.deviceIdHash);
+        Assert.True(bo.playerInfo.isAllowedToJoin(first, bo));
+        bo.playerInfo.increasePlayedMatchesWithOpponent(first);
+        Assert.False(bo.playerInfo.isAllowedToJoin(announced(ann), bo));
+        Assert.True(bo.playerInfo.isAllowedToJoin(announced(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs")), bo));
     }
 }

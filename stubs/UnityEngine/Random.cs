@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine): keeps the values it is given; draws and plays nothing.
 namespace UnityEngine {
-    /// <summary>Seeded the same way every run.</summary>
+    /// <summary>Seeded differently at each start, as the engine is.</summary>
     public sealed class Random {
-        static System.Random random = new System.Random(1);
+        static System.Random random = new System.Random();
 
         public static float value { get { return (float)random.NextDouble(); } }
 
