@@ -94,6 +94,7 @@ public partial class StateScoreBoard : BaseState
 
         if (runner.confirmedPhase == SimulationPhase.Improvise)
         {
+            viewManager.RemoveFromActiveViews<ViewResult>();
             session.GotoState(new StateGame(runner), true);
         }
     }

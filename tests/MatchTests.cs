@@ -5,7 +5,7 @@ public unsafe class MatchTests
 {
     /// <summary>
     /// A paying player's training-hall match: held HUD buttons fight, the HUD shows score and
-    /// time, pause and resume, and the score board's OK returns to the opponents.
+    /// time, pause and resume, a replay, and the score board's OK returns to the opponents.
     /// </summary>
     [Fact]
     public void ATrainingHallMatchIsFoughtWithHeldButtonsPausedAndEndsOnTheScoreBoard()
@@ -47,6 +47,13 @@ public unsafe class MatchTests
             Engine.Frames(90);
             Assert.Equal("00:57", Game.Find("ViewHud/Time").GetComponent<tk2dTextMesh>().text);
 
+            // A replay starts the next match with the result gone; its score board leads back to the opponents.
+            Game.Until<StateScoreBoard>(runner, 15000);
+            Engine.Frames(120);
+            Game.Click("ViewResult/ButtonReplay");
+            Game.Until<StateGame>(runner, 600);
+            Engine.Frames(250);
+            Assert.DoesNotContain(session.viewManager.activeViews, v => v is ViewResult);
             Game.Until<StateScoreBoard>(runner, 15000);
             Engine.Frames(120);
             Game.Click("ViewResult/ButtonOKDojang");
