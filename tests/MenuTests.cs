@@ -75,9 +75,12 @@ public class MenuTests
         Menus.Tap("ButtonChangeName");
         Menus.Type("Bob_12 3xyzAbcdef");
         Assert.Equal("BobxyzAb", Menus.Texts<ViewSelectCharacter>()[0]);
+        // Back while typing ends the typing and keeps the (cleaned) name; the next Back leaves.
         Menus.Tap("ButtonChangeName");
-        Menus.Type("1234");
+        TouchScreenKeyboard.current.text = "1234";
+        Menus.Tap("ViewSelectCharacter/ButtonBack");
         Assert.Equal("Player", Menus.Texts<ViewSelectCharacter>()[0]);
+        Assert.IsType<StateSelectCharacter>(Menus.State);
 
         // A tap on the third avatar picks it with its voice; an unpaid player leaving with it is offered the game.
         Menus.Tap("ViewSelectCharacter/Button3");

@@ -6,7 +6,10 @@ namespace UnityEngine {
         public static bool hideInput { get; set; }
 
         public string text { get; set; }
-        public bool active { get; set; }
+        bool shown;
+
+        /// <summary>Hiding the keyboard ends its input, as the engine's does.</summary>
+        public bool active { get { return shown; } set { shown = value; done |= !value; } }
         public bool done { get; private set; }
         public bool wasCanceled { get; private set; }
 
