@@ -19,14 +19,14 @@ public partial class TkdGameRunner {
 
     /// <summary>
     /// Loads the fighter and its mesh, dressed as the avatar the player chose, and keeps it hidden
-    /// until the pre-game shows it.
+    /// until the pre-game shows it (the local test scene has no pre-game: there it shows at once).
     /// </summary>
     private unsafe void LoadPlayerAvatar(int playerIndex) {
         var avatar = confirmedState.Avatars[playerIndex] ?? g.LoadAvatar(playerIndex);
         var mesh = avatar.userToken as TkdAvatarNew;
         if (mesh != null) {
             mesh.LoadAvatar(confirmedState.Player(playerIndex)->Avatar);
-            mesh.gameObject.SetActive(false);
+            mesh.gameObject.SetActive(g.mode == tkd_game.GameConfig.Mode.Test);
         }
     }
 
