@@ -19,7 +19,7 @@ public class StatePreGame : BaseState
 	}
 
 	/// <summary>
-	/// The VS cards show both fighters for a few seconds before the avatars step in.
+	/// The VS cards come up over the pre-game background; Update takes them down as the intro begins.
 	/// </summary>
 	public override void Begin()
 	{
@@ -27,7 +27,6 @@ public class StatePreGame : BaseState
 		viewManager.RemoveAllActiveViews();
 		viewManager.AddToActiveViews<ViewPreGameBackground>();
 		viewManager.AddToActiveViews<ViewPreGame>().UpdateView(session, runner);
-		startTime = Time.realtimeSinceStartup + 3.0f;
 	}
 
 	/// <summary>
