@@ -83,6 +83,7 @@ public class ConnectionHandling
             case NetGameStatus.DISCONNECTED:
             case NetGameStatus.DISCONNECTED_TIMEOUT:
             case NetGameStatus.FAILED:
+            case NetGameStatus.ConnectionFailed:
             case NetGameStatus.FAILED_VERSION_MISSMATCH:
                 viewManager.GetView<ViewHud>().inputEnabled = true;
                 var disconnected = viewManager.RemoveFromActiveViews<ViewDisconnected>();
@@ -109,6 +110,7 @@ public class ConnectionHandling
             case NetGameStatus.DISCONNECTED:
             case NetGameStatus.DISCONNECTED_TIMEOUT:
             case NetGameStatus.FAILED:
+            case NetGameStatus.ConnectionFailed:
             case NetGameStatus.FAILED_VERSION_MISSMATCH:
                 viewManager.GetView<ViewHud>().inputEnabled = false;
                 var disconnected = viewManager.AddToActiveViews<ViewDisconnected>().SetState(newStatus);

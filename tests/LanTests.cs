@@ -53,15 +53,17 @@ public unsafe class LanTests
     }
 
     /// <summary>
-    /// Kim's game goes from home to the lobby, which lists Ann's game; Kim joins, Ann picks the Dojang
-    /// and both play the same match.
+    /// Kim's game goes from home to the lobby. A join of a game that is gone by then fails with its
+    /// message; then the lobby lists Ann's game, Kim joins, Ann picks the Dojang and both play the
+    /// same match.
     /// </summary>
     [Fact]
     public void FromHomeTheLobbyListsTheHostAndTheJoinerFightsInTheArenaTheHostPicks()
     {
         var game = Game.Boot(@"{""name"":""Kim"",""hasPlayerFirstBoot"":true,""hasSeenLobbyGuide"":true}");
         Game.Home(game);
-        var host = Start("Ann", "1.0.2");
+        var gone = Start("Cy", "1.0.2");
+        TkdGameRunner host = null;
         var options = new TkdPlayerOptions { Name = "Ann", Avatar = 1, Powers = new byte[] { 0, 1, 2 }, Arena = 0xff };
         int frame = 0;
         Action each = () => {
@@ -73,8 +75,18 @@ public unsafe class LanTests
 
         Game.Click("ViewHome/ButtonMulti");
         OpponentButton listed = null;
-        Until(() => (listed = Engine.Roots().SelectMany(r => r.GetComponentsInChildren<OpponentButton>(false))
-            .FirstOrDefault(b => b.session != null && b.session.ServerName == Name("Ann"))) != null, 120, each);
+        Func<string, bool> lists = player => (listed = Engine.Roots().SelectMany(r => r.GetComponentsInChildren<OpponentButton>(false))
+            .FirstOrDefault(b => b.session != null && b.session.ServerName == Name(player))) != null;
+        Until(() => lists("Cy"), 120, () => gone.Update(Lobby));
+        gone.Dispose();
+        Game.Click(listed.name);
+        Until(() => game.session.viewManager.GetView<ViewDisconnected>().state == View.State.SHOWING, 400, () => { });
+        Assert.Equal(new[] { "OK", "Could not connect to your opponent." },
+            game.session.viewManager.GetView<ViewDisconnected>().GetComponentsInChildren<tk2dTextMesh>(false).Select(t => t.text));
+        Game.Click("ViewDisconnected/ButtonOK");
+
+        host = Start("Ann", "1.0.2");
+        Until(() => lists("Ann"), 120, each);
         Assert.Equal("Ann", listed.textName.text);
         Game.Click(listed.name);
         Until(() => game.currentState is StateSelectLanArena, 120, each);

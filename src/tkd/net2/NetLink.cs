@@ -133,7 +133,7 @@ namespace tkd.net2 {
             }
             if (joining != null && now - joinStarted > JoinTimeout) {
                 joining = null;
-                Status = NetGameStatus.FAILED;
+                Status = NetGameStatus.ConnectionFailed;
             }
             if (peer != null && !IsLost) {
                 float silence = now - lastHeard;
