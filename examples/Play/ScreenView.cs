@@ -49,6 +49,10 @@ public static class ScreenView
             foreach (SkinnedMeshRenderer mesh in avatar.GetComponentsInChildren<SkinnedMeshRenderer>(false)) body += mesh.gameObject.name + " ";
             Console.WriteLine("  avatar " + PathOf(avatar.gameObject) + ": " + body + avatar.AnimationName);
         }
+        foreach (TkdAvatarNew fighter in go.GetComponentsInChildren<TkdAvatarNew>(false))
+        {
+            Console.WriteLine("  fighter " + PathOf(fighter.gameObject) + " at x " + fighter.transform.position.x.ToString("0.00"));
+        }
     }
 
     /// <summary>A sprite scaled to nothing (a lock opened by its animation) is not seen.</summary>
