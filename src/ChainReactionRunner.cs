@@ -39,7 +39,7 @@ public class ChainReactionRunner : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Queues a move of this object's local position to position, over duration seconds from
+	/// Queues a move of this object's local position to pPosition, over pDuration seconds from
 	/// where it is when the move begins.
 	/// </summary>
 	public void ToLocalPosition(Vector3 pPosition, float pDuration)

@@ -8,7 +8,7 @@ using SelleNo;
 public abstract class ValidatableGUIElement : ValidatableMonoBehaviour
 {
 	/// <summary>
-	/// One element per name, at path + name (e.g. "*/TournamentMatch" and "1" give
+	/// One element per name, at pPath + name (e.g. "*/TournamentMatch" and "1" give
 	/// "*/TournamentMatch1"), keyed by name; names that find nothing are left out.
 	/// </summary>
 	protected Dictionary<string, T> GetElements<T>(string pPath, string[] pNames) where T : Component
