@@ -20,7 +20,6 @@ namespace UnityEngine {
 
         /// <summary>The host's Enter (or, canceled, its Back): the keyboard closes.</summary>
         public void Close(bool canceled) {
-            done = true;
             wasCanceled = canceled;
             active = false;
         }
