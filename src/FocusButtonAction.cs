@@ -23,8 +23,11 @@ public class FocusButtonAction : TutorialAction
         target = vhud.GetButton(item);
         targetGroup = vhud.GetIndicatorGroup(item);
 
-        // Target is assumed non-null here, although GetIsComplete and Deactivate check for null.
-        vm.GetView<ViewTutorial>().FocusIndicatorOn(target.transform, targetGroup);
+        // With no button there is nothing to highlight; GetIsComplete and Deactivate check too.
+        if (target != null)
+        {
+            vm.GetView<ViewTutorial>().FocusIndicatorOn(target.transform, targetGroup);
+        }
     }
 
     public override bool MustCompleteToBeDone

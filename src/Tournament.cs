@@ -85,9 +85,9 @@ public class Tournament
 
     private TournamentMatch GetUserNextMatch(TournamentMatch tree)
     {
-        // A leaf has no pre-matches and cannot be a user's next match. The search is depth first
-        // through side A, then side B.
-        if (tree == null || tree.PreMatchA == null || tree.PreMatchB == null) {
+        // A leaf has no pre-matches and a decided match is over, so neither can be a user's next
+        // match. The search is depth first through side A, then side B.
+        if (tree == null || tree.State == MatchState.Winner || tree.PreMatchA == null || tree.PreMatchB == null) {
             return null;
         }
 

@@ -113,14 +113,14 @@ public class TournamentMatchComponent : ValidatableGUIElement {
     }
 
     /// <summary>
-    /// Without play, the lose state is set at its end and hidden instead of animated.
+    /// Without play, the lose state is shown at its end instead of animated.
     /// </summary>
     void PlayLose(CalmefenSequencePlayer anim, int index, float interval, bool play)
     {        
         if (!play)
         {
             anim.SampleEnd();
-            anim.gameObject.SetActive(false);
+            anim.gameObject.SetActive(true);
             return;
         }
 

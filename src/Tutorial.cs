@@ -287,12 +287,12 @@ public class Tutorial : MonoBehaviour
     }
 
     /// <summary>
-    /// Skips back over every step with a TryItAction. If there is no earlier step without one, this
-    /// reaches a step whose Previous is null and throws.
+    /// Skips back over every step with a TryItAction. If there is no earlier step without one, it
+    /// stops at the first step, which has no Previous.
     /// </summary>
     TutorialStep GetFirstPreviousWithoutTryItAction(TutorialStep step)
     {
-        if (step.Previous.ContainsActionOfType<TryItAction>())
+        if (step.Previous.Previous != null && step.Previous.ContainsActionOfType<TryItAction>())
             return GetFirstPreviousWithoutTryItAction(step.Previous);
         return step.Previous;
     }

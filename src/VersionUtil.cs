@@ -15,6 +15,6 @@ public static class VersionUtil {
     }
 
     public static string TrimVersion(Version v) {
-        return (v.Major + "." + v.Minor + "." + v.Build.ToString().Substring(0, 1));
+        return (v.Major + "." + v.Minor + "." + Math.Max(v.Build, 0).ToString().Substring(0, 1));
     }
 }

@@ -45,30 +45,31 @@ public class ViewDialog : View
 
 	void OnClickedOk()
 	{
-		// The callback is cleared after one call, so a second click before removal cannot report a
-		// result twice.
-		if (ResultCallback != null)
-		{
-			ResultCallback(DialogResult.Ok);
-			ResultCallback = null;
-		}
-
-		// The view manager is dropped after removal; Show must run again before another click is
-		// handled.
+		// The callback is cleared before its one call, so a second click cannot report a result
+		// twice. The view manager is dropped after removal; Show must run again before another
+		// click is handled. Both happen before the callback, so a dialog it shows stays.
+		var callback = ResultCallback;
+		ResultCallback = null;
 		vm.RemoveFromActiveViews<ViewDialog>();
 		vm = null;
+
+		if (callback != null)
+		{
+			callback(DialogResult.Ok);
+		}
 	}
 
 	void OnClickedCancel()
 	{
-		if (ResultCallback != null)
-		{
-			ResultCallback(DialogResult.Cancel);
-			ResultCallback = null;
-		}
-
+		var callback = ResultCallback;
+		ResultCallback = null;
 		vm.RemoveFromActiveViews<ViewDialog>();
 		vm = null;
+
+		if (callback != null)
+		{
+			callback(DialogResult.Cancel);
+		}
 	}
 
 	/// <summary>

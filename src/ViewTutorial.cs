@@ -298,6 +298,7 @@ public class ViewTutorial : View
                 Vector2 max = Vector2.zero;
                 bool first = true;
                 Vector3 middle = Vector3.zero;
+                int counted = 0;
 
                 foreach (var target in group)
                 {
@@ -305,14 +306,15 @@ public class ViewTutorial : View
                     if (cam != null)
                     {
                         var renderer = target.GetComponentInChildren<Renderer>();
-                        // Targets without a camera or renderer add nothing to the middle but still
-                        // count in the divisor below, pulling the frame toward the camera.
+                        // Targets without a camera or renderer add nothing to the middle and do
+                        // not count in the divisor below.
                         if (renderer == null) continue;
 
                         var bounds = renderer.bounds;
 
                         var theMiddle = bounds.center - cam.transform.position;
                         middle += theMiddle;
+                        counted++;
 
                         // The first bounds seed min and max so the union is not anchored at the
                         // origin.
@@ -331,7 +333,7 @@ public class ViewTutorial : View
                     }
                 }
 
-                middle /= group.Count;
+                if (counted > 0) middle /= counted;
 
                 buttonIndicators[groupIndex].transform.localPosition = middle;
 

@@ -109,6 +109,15 @@ public unsafe class SoloTests : IDisposable
         Assert.DoesNotContain("?", Bracket(3));
         Assert.Equal(semifinalist, Tournament.Load(Arena.Iran).GetNextMatchOpponent().firstName);
 
+        // Back and in again, the bracket is drawn without advancing: each first-round loser is marked.
+        Game.Click("ViewTournamentProgression/ButtonBack");
+        Game.Until<StateSelectTournament>(runner, 600);
+        Engine.Frames(90);
+        Game.Click("ViewSelectTournament/Button1");
+        Game.Until<StateTournamentProgression>(runner, 600);
+        var progression = session.viewManager.GetView<ViewTournamentProgression>();
+        Assert.Equal(4, progression.GetComponentsInChildren<Transform>(false).Count(t => t.name.EndsWith("Lose")));
+
         // A lost match plays the lost animation back to the tournament select; the bracket is gone.
         Game.Click("ViewTournamentProgression/ButtonNext");
         Fight(false);
@@ -148,6 +157,7 @@ public unsafe class SoloTests : IDisposable
         Game.Click("ViewTournamentProgression/ButtonNext");
         Fight(true);
         Assert.True(session.tournament.isWon);
+        Assert.Null(session.tournament.GetNextMatchOpponent());
         Game.Until<StateSelectTournament>(runner, 600);
         Engine.Frames(120);
 
