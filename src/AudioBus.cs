@@ -47,21 +47,20 @@ public class AudioBus : AudioBase
 			{
 				_volume = value;
 
-				// Ingoing buses are refreshed only when the channel list exists, so a bus with
-				// only sub-buses and no channel list skips them.
+				// Channels and ingoing buses are each refreshed when their list exists.
 				if (channels != null)
 				{
 					foreach (var audioChannel in channels)
 					{
 						audioChannel.UpdateOutputVolume();
 					}
-				
-					if (ingoingBuses != null)
+				}
+
+				if (ingoingBuses != null)
+				{
+					foreach (var audioBus in ingoingBuses)
 					{
-						foreach (var audioBus in ingoingBuses)
-						{
-							audioBus.UpdateOutputVolume();
-						}
+						audioBus.UpdateOutputVolume();
 					}
 				}
 			}

@@ -27,7 +27,7 @@ public class AudioChannel : AudioBase
     #region constructors
 
     /// <summary>
-    /// preCreateCount is accepted but SetupPools is called without it, so nothing is pre-created.
+    /// preCreateCount sources are made in the pool at once.
     /// </summary>
     public AudioChannel(AudioMixer mixer, string name, AudioBus output, bool dontDestroyOnload, int preCreateCount = 0)
     {
@@ -40,7 +40,7 @@ public class AudioChannel : AudioBase
         OutputBus = output;
         
         SetupAudioEffects();
-        SetupPools();
+        SetupPools(preCreateCount);
         
     }
 
@@ -91,6 +91,12 @@ public class AudioChannel : AudioBase
                 if (_outputBus != null)
                 {
                     _outputBus.RemoveChannel(this);
+                    // Sources still in use drop the old effects, which their reset would not find.
+                    for (var i = 0; _effects != null && _audioSources != null && i < _audioSources.Count; i++)
+                    {
+                        var source = _audioSources[i];
+                        _effects.RemoveFrom(ref source);
+                    }
                     // When switching buses the channel's own effects are rebuilt first, but the
                     // new bus's settings below replace them if it has any.
                     if (AudioEffectSettings != null)
@@ -148,11 +154,11 @@ public class AudioChannel : AudioBase
     /// </summary>
     private void SetupPools(int preCreateCount = 0)
     {
+        _audioSources = new List<AudioSource>();
+
         _pool = new Pool();
         _pool.AddPrefab<AudioSource>(null, "AudioSource", SetupAudio, ResetAudio, CreateAudio, preCreateCount);
         _audioSourcePool = _pool.GetPoolCollection<AudioSource>("AudioSource");
-
-        _audioSources = new List<AudioSource>();
     }
 
     /// <summary>

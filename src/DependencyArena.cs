@@ -28,7 +28,7 @@ public class DependencyArena : SceneResourceDependency<ArenaRoot>
 	public override void Load() {
 		if(_session.loadedArena != null) {
 			// Make sure that the old arena is destroyed
-			Object.Destroy(_session.loadedArena);
+			Object.Destroy(_session.loadedArena.gameObject);
 		}
 		// The scene name comes from the arena chosen in the constructor.
 		BeginSceneLoad (GetSceneName(), true);
@@ -68,7 +68,7 @@ public class DependencyArena : SceneResourceDependency<ArenaRoot>
 	protected override void SetResult( ArenaRoot pResult ) {
 		if(_session.loadedArena != null) {
 			// Make sure that the old arena is destroyed
-			Object.Destroy(_session.loadedArena);
+			Object.Destroy(_session.loadedArena.gameObject);
 		}
 		// Arena cameras are turned off at load.
 		pResult.DisableCameras();

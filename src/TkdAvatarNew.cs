@@ -112,6 +112,7 @@ public class TkdAvatarNew : MonoBehaviour
 
         materials = new List<Material>();
         _currentIndex = index;
+        hasSetShader = false;
 
         GameObject go = _meshes[index].body;
         GameObject helm = _meshes[index].helmet;
@@ -185,14 +186,14 @@ public class TkdAvatarNew : MonoBehaviour
 
     /// <summary>
     /// True if any of the four weight slots names one of the given bones, including slots with zero
-    /// weight.
+    /// weight. The indices are into the body renderer's bones.
     /// </summary>
     bool CheckBones(BoneWeight weights, params string[] names)
     {
-        return Array.Exists(names, x => x == _bones[weights.boneIndex0].name) ||
-                Array.Exists(names, x => x == _bones[weights.boneIndex1].name) ||
-                Array.Exists(names, x => x == _bones[weights.boneIndex2].name) ||
-                Array.Exists(names, x => x == _bones[weights.boneIndex3].name);
+        return Array.Exists(names, x => x == bodySmr.bones[weights.boneIndex0].name) ||
+                Array.Exists(names, x => x == bodySmr.bones[weights.boneIndex1].name) ||
+                Array.Exists(names, x => x == bodySmr.bones[weights.boneIndex2].name) ||
+                Array.Exists(names, x => x == bodySmr.bones[weights.boneIndex3].name);
     }
 
     public void ApplyTintSettings(TkdTintSettings tint)
@@ -225,11 +226,14 @@ public class TkdAvatarNew : MonoBehaviour
         // Tint values are pushed every frame, so changes to the settings component show up live.
         if (!tint) return;
 
-        foreach (var material in helmSmr.materials)
+        if (helmSmr)
         {
-            material.SetColor("_Tint", tint.TintColor);
-            material.SetColor("_RimColor", tint.RimColor);
-            material.SetFloat("_RimPower", tint.RimPower);
+            foreach (var material in helmSmr.materials)
+            {
+                material.SetColor("_Tint", tint.TintColor);
+                material.SetColor("_RimColor", tint.RimColor);
+                material.SetFloat("_RimPower", tint.RimPower);
+            }
         }
 
         if (bodySmr)

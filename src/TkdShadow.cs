@@ -58,6 +58,9 @@ public class TkdShadow : MonoBehaviour
 
 	void OnDestroy()
 	{
+		if (shadowSMR)
+			foreach (Material m in shadowSMR.materials)
+				Destroy(m);
 		if (_objShadow)
 			Destroy(_objShadow);
 	}

@@ -7,18 +7,16 @@ namespace SelleNo.Actions {
 		public bool local = true;
 
 		protected override Vector3 CurrentValue () {
-			// Reads the world rotation even when local is set, so the read and write can use
-			// different spaces.
-			return targetTransform.rotation.eulerAngles;
+			// Reads the rotation in the space it is written in.
+			return (local ? targetTransform.localRotation : targetTransform.rotation).eulerAngles;
 		}
 
 		protected override void ApplyValues (Vector3 from, Vector3 to, float time) {
 			if (local) {
-				// Interpolates Euler angle vectors, not rotations, and the result is then turned
-				// back into a quaternion.
-				targetTransform.localRotation = Quaternion.Euler(Vector3.Slerp(from, to, time));
+				// Interpolates the rotations the Euler angles give.
+				targetTransform.localRotation = Quaternion.Slerp(Quaternion.Euler(from), Quaternion.Euler(to), time);
 			} else {
-				targetTransform.rotation = Quaternion.Euler(Vector3.Slerp(from, to, time));
+				targetTransform.rotation = Quaternion.Slerp(Quaternion.Euler(from), Quaternion.Euler(to), time);
 			}
 		}
 

@@ -15,7 +15,10 @@ public class TextColorAction : SimpleCurvedAction<Color>
     protected override void ApplyValues(Color from, Color to, float time) 
     {
         if(targetText == null)
+        {
             Debug.Log(base.name, this);
+            return;
+        }
         
         // Color.Lerp clamps time to 0..1, so the tint never passes the end colour even if the
         // curve overshoots.
