@@ -63,22 +63,22 @@ public static class TkdAnimUtils
         {
             // The stored values are converted with ToFloat before they go into Vector3 and
             // Quaternion.
-            var reale3 = frame.bones[i].position;
-            var reale4 = frame.bones[i].rotation;
+            var storedPosition = frame.bones[i].position;
+            var storedRotation = frame.bones[i].rotation;
 
             var pos = new Vector3
                           {
-                              x = reale3.x.ToFloat(),
-                              y = reale3.y.ToFloat(),
-                              z = reale3.z.ToFloat()
+                              x = storedPosition.x.ToFloat(),
+                              y = storedPosition.y.ToFloat(),
+                              z = storedPosition.z.ToFloat()
                           };
 
             var rot = new Quaternion()
                           {
-                              x = reale4.x.ToFloat(),
-                              y = reale4.y.ToFloat(),
-                              z = reale4.z.ToFloat(),
-                              w = reale4.w.ToFloat()
+                              x = storedRotation.x.ToFloat(),
+                              y = storedRotation.y.ToFloat(),
+                              z = storedRotation.z.ToFloat(),
+                              w = storedRotation.w.ToFloat()
                           };         
             
             bones[i].localPosition = pos;
@@ -150,9 +150,9 @@ public static class TkdAnimUtils
     /// </summary>
     public static void Serialize(Anim anim, string path)
     {
-        using (FileStream maneaterStream = File.Open(path, FileMode.Create))
+        using (FileStream fileStream = File.Open(path, FileMode.Create))
         {
-            Serialize(anim, maneaterStream);
+            Serialize(anim, fileStream);
         }
     }
 
@@ -164,9 +164,9 @@ public static class TkdAnimUtils
 
     public static void Serialize(Move move, string path)
     {
-        using (FileStream maneaterStream = File.Open(path, FileMode.Create))
+        using (FileStream fileStream = File.Open(path, FileMode.Create))
         {
-            Serialize(move, maneaterStream);
+            Serialize(move, fileStream);
         }
     }
 
@@ -178,9 +178,9 @@ public static class TkdAnimUtils
 
     public static void Serialize(tkd.Avatar avatar, string path)
     {
-        using (FileStream maneaterStream = File.Open(path, FileMode.Create))
+        using (FileStream fileStream = File.Open(path, FileMode.Create))
         {
-            Serialize(avatar, maneaterStream);
+            Serialize(avatar, fileStream);
         }
     }
 

@@ -114,13 +114,13 @@ public class TkdAvatarNew : MonoBehaviour
         _currentIndex = index;
         hasSetShader = false;
 
-        GameObject go = _meshes[index].body;
+        GameObject body = _meshes[index].body;
         GameObject helm = _meshes[index].helmet;
-        go.SetActive(true);
+        body.SetActive(true);
         helm.SetActive(true);
 
         helmSmr = helm.GetComponent<SkinnedMeshRenderer>();
-        bodySmr = go.GetComponent<SkinnedMeshRenderer>();
+        bodySmr = body.GetComponent<SkinnedMeshRenderer>();
 
         // Renderer.materials returns per-renderer instances, so highlight values set on them do
         // not leak into other avatars.
@@ -135,20 +135,20 @@ public class TkdAvatarNew : MonoBehaviour
         var helmetMesh = helmSmr.sharedMesh;
         var bodyMesh = bodySmr.sharedMesh;
 
-        var v = bodyMesh.vertices;
+        var vertices = bodyMesh.vertices;
         var uvs = new Vector2[bodyMesh.vertexCount];
         var weights = bodyMesh.boneWeights;
-        for (var v2 = 0; v2 < uvs.Length; v2++) {
+        for (var i = 0; i < uvs.Length; i++) {
             // uv2.x falls off with squared height: y=0.5 gives 0.75, and y of 1 or more gives 0.
             // Vertices that touch neither leg keep uv2 (0,0).
-            var height = 1f- Mathf.Clamp01(Mathf.Pow(v[v2].y, 2));
-            if (CheckBones(weights[v2], "Character1_LeftUpLeg", "Character1_LeftLeg", "Character1_LeftFoot", "Character1_LeftToeBase"))
+            var height = 1f- Mathf.Clamp01(Mathf.Pow(vertices[i].y, 2));
+            if (CheckBones(weights[i], "Character1_LeftUpLeg", "Character1_LeftLeg", "Character1_LeftFoot", "Character1_LeftToeBase"))
             {
-                uvs[v2] = new Vector2(height, 0f);
+                uvs[i] = new Vector2(height, 0f);
             }
-            else if (CheckBones(weights[v2], "Character1_RightUpLeg", "Character1_RightLeg", "Character1_RightFoot", "Character1_RightToeBase"))
+            else if (CheckBones(weights[i], "Character1_RightUpLeg", "Character1_RightLeg", "Character1_RightFoot", "Character1_RightToeBase"))
             {
-                uvs[v2] = new Vector2(height, 1f);
+                uvs[i] = new Vector2(height, 1f);
             }
         }
 
@@ -169,11 +169,11 @@ public class TkdAvatarNew : MonoBehaviour
         staminaLowFx.transform.parent = transform;
 
         leftLegTrail = ((GameObject)Instantiate(Resources.Load("Particles/Trail"))).GetComponent<TkdFollow>();
-        leftLegTrail.GetComponent<TkdFollow>().follow = rootBone.FindRecursive("Character1_LeftToeBase");
+        leftLegTrail.follow = rootBone.FindRecursive("Character1_LeftToeBase");
         leftLegTrail.transform.parent = transform;
 
         rightLegTrail = ((GameObject)Instantiate(Resources.Load("Particles/Trail"))).GetComponent<TkdFollow>();
-        rightLegTrail.GetComponent<TkdFollow>().follow = rootBone.FindRecursive("Character1_RightToeBase");
+        rightLegTrail.follow = rootBone.FindRecursive("Character1_RightToeBase");
         rightLegTrail.transform.parent = transform;
 
         if (TkdPerformanceSettings.GetIsLowEndDevice())

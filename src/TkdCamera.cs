@@ -6,7 +6,7 @@ using System.Collections;
 /// </summary>
 public class TkdCamera : MonoBehaviour
 {
-	private static TkdCamera Camera;
+	private static TkdCamera instance;
 
 	[SerializeField]
 	public float zOffset;
@@ -15,15 +15,15 @@ public class TkdCamera : MonoBehaviour
 
 	Vector3 posTarget = new Vector3();
 	Vector3 posCurrent = new Vector3();
-	Transform playerDarkura;
-	Transform playerLadiva;
+	Transform playerA;
+	Transform playerB;
 
 	float rotationTarget = 0f;
 	float rotationCurrent = 0f;
 
 	public static TkdCamera Instance()
 	{
-		return Camera;
+		return instance;
 	}
 
 	float elapsed = 0f;
@@ -66,7 +66,7 @@ public class TkdCamera : MonoBehaviour
 	void Start()
 	{
 		// The last camera to start becomes the static instance.
-		Camera = this;
+		instance = this;
 		StartCoroutine(ShakeCamera());
 	}
 
@@ -75,10 +75,10 @@ public class TkdCamera : MonoBehaviour
 	/// </summary>
 	public static void Shake(float time)
 	{
-		if (Camera != null)
+		if (instance != null)
 		{
-			Camera.elapsed = 0f;
-			Camera.duration = time;
+			instance.elapsed = 0f;
+			instance.duration = time;
 		}
 	}
 
@@ -91,9 +91,9 @@ public class TkdCamera : MonoBehaviour
 
 	void TiltCamera()
 	{
-		if (playerDarkura && playerLadiva)
+		if (playerA && playerB)
 		{
-			Vector3 position = Vector3.Lerp(playerDarkura.position, playerLadiva.position, 0.5f);
+			Vector3 position = Vector3.Lerp(playerA.position, playerB.position, 0.5f);
 
 			float xMiddle = position.x;
 			float zMiddle = position.z;
@@ -118,7 +118,7 @@ public class TkdCamera : MonoBehaviour
 
 	void MoveCamera()
 	{
-		if (playerDarkura && playerLadiva)
+		if (playerA && playerB)
 		{
 			Plane[] cameraPlanes = GeometryUtility.CalculateFrustumPlanes(UnityEngine.Camera.main);
 
@@ -132,7 +132,7 @@ public class TkdCamera : MonoBehaviour
 			}
 
 			// Pull back only when the fighters are more than 4 units apart.
-			if (Vector3.Distance(playerDarkura.position, playerLadiva.position) > 4f)
+			if (Vector3.Distance(playerA.position, playerB.position) > 4f)
 			{
 				posTarget.z = zOffset + zOffsetAspect;		//	Backup camera
 			}
@@ -143,11 +143,11 @@ public class TkdCamera : MonoBehaviour
 
 			// Summed x works as twice the midpoint, so this shifts when the midpoint passes plus
 			// or minus 0.5.
-			if (playerDarkura.position.x + playerLadiva.position.x < -1)
+			if (playerA.position.x + playerB.position.x < -1)
 			{
 				posTarget.x = -xOffset;
 			}
-			else if (playerDarkura.position.x + playerLadiva.position.x > 1)
+			else if (playerA.position.x + playerB.position.x > 1)
 			{
 				posTarget.x = xOffset;
 			}
@@ -170,10 +170,10 @@ public class TkdCamera : MonoBehaviour
 	/// </summary>
 	public static void SetPlayers(Transform a, Transform b)
 	{
-		if (Camera != null)
+		if (instance != null)
 		{
-			Camera.playerDarkura = a;
-			Camera.playerLadiva = b;
+			instance.playerA = a;
+			instance.playerB = b;
 		}
 	}
 }
