@@ -164,58 +164,58 @@ public class AudioChannel : AudioBase
     /// <summary>
     /// Runs each time a source is taken from the pool, whether new or reused.
     /// </summary>
-    private void SetupAudio(AudioSource obj, PoolCollection<AudioSource> pool)
+    private void SetupAudio(AudioSource source, PoolCollection<AudioSource> pool)
     {
-        obj.volume = OutputVolume;
-        obj.mute = Mute;
-        obj.name = "AudioSource[" + Name + "]";
-        obj.gameObject.SetActive(true);
+        source.volume = OutputVolume;
+        source.mute = Mute;
+        source.name = "AudioSource[" + Name + "]";
+        source.gameObject.SetActive(true);
         // When playback stops the component returns the source to the pool, which then calls
         // ResetAudio.
-        obj.gameObject.GetOrAddComponent<AudioActionOnStoppedPlaying>().CallbackOnStoppedPlaying = delegate
+        source.gameObject.GetOrAddComponent<AudioActionOnStoppedPlaying>().CallbackOnStoppedPlaying = delegate
         {
-            pool.Return(obj);
+            pool.Return(source);
         };
 
         if (_effects != null)
         {
-            _effects.ApplyTo(ref obj);
+            _effects.ApplyTo(ref source);
         }
 
-        _audioSources.Add(obj);
+        _audioSources.Add(source);
     }
 
     /// <summary>
     /// Cleanup on return: effect components are destroyed and the source drops out of the active
     /// list, so volume updates skip it.
     /// </summary>
-    private void ResetAudio(AudioSource obj)
+    private void ResetAudio(AudioSource source)
     {
-        obj.clip = null;
-        obj.mute = Mute;
-        obj.pitch = 1;
+        source.clip = null;
+        source.mute = Mute;
+        source.pitch = 1;
         // Uses the channel's own Volume, not OutputVolume; SetupAudio sets the routed value again
         // on reuse.
-        obj.volume = Volume;
-        obj.loop = false;
-        obj.name = "AudioSource[" + Name + "] Free";
+        source.volume = Volume;
+        source.loop = false;
+        source.name = "AudioSource[" + Name + "] Free";
         
         if (_effects != null)
         {
-            _effects.RemoveFrom(ref obj);
+            _effects.RemoveFrom(ref source);
         }
         
-        if (_audioSources.Contains(obj)) _audioSources.Remove(obj);
+        if (_audioSources.Contains(source)) _audioSources.Remove(source);
     }
 
     private AudioSource CreateAudio(AudioSource pPrefab)
     {
-        var go = CreateAudioSourceGameObject();
+        var source = CreateAudioSourceGameObject();
 
         if (_dontDestroyOnload)
-            GameObject.DontDestroyOnLoad(go);
+            GameObject.DontDestroyOnLoad(source);
 
-        return go;
+        return source;
     }
 
     /// <summary>

@@ -62,10 +62,10 @@ public class AudioInstanceHandler
         AudioSource source = channel.Play(setting.GetRandomClip(), 0, loop);
 
         // The clip plays silently at first, then fades up to the volume the channel gave it.
-        float voulme = source.volume;
+        float targetVolume = source.volume;
         source.volume = 0f;
 
-        source.gameObject.GetOrAddComponent<AudioFade>().FadeTo(voulme, duration, null);
+        source.gameObject.GetOrAddComponent<AudioFade>().FadeTo(targetVolume, duration, null);
 
         Instance = new PlayingInstance(setting.name, source, channel);
     }

@@ -105,7 +105,7 @@ public class GenericLoader : ValidatableMonoBehaviour
         if (!LoadedResources.ContainsKey(resourceId))
         {
             Debug.LogWarning("Resource not loaded [" + resourceId + "], forgot to add it to a ResourceDependency?");
-            return null as GameAttribute;
+            return null;
         }
 
         return LoadedResources[resourceId];

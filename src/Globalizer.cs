@@ -95,7 +95,7 @@ public class Globalizer {
 
 	public static void LoadLanguage(string pLanguage) {
 		
-		bool useDefault = false;
+		bool shouldParse = false;
 		
 		// "english" loads the Resources asset "Locale/locale_english".
 		TextAsset data = Resources.Load(LOCALE_PATH_PREFIX + pLanguage, typeof(TextAsset)) as TextAsset;		
@@ -113,16 +113,15 @@ public class Globalizer {
                 // file exists, it keeps its old value.
                 CurrentLanguage = _defaultLanguage;
             }
-			useDefault = true;
+			shouldParse = true;
 		}
         else
         {
             CurrentLanguage = pLanguage;
-            // Both branches set the flag, so parsing runs whenever a file was found.
-            useDefault = true;
+            shouldParse = true;
         }
 		
-		if(useDefault) {
+		if(shouldParse) {
 			
 			
 			if(data == null)

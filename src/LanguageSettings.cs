@@ -15,29 +15,29 @@ public class LanguageSettings
         LoadLanguage(pLanguageOverride);
     }
 
-    public void LoadLanguage(string pDefaultLanguage)
+    public void LoadLanguage(string pLanguageOverride)
     {
-        string someLanguage = pDefaultLanguage;
+        string chosenLanguage = pLanguageOverride;
 
         // Order of preference: an explicit language, then the saved preference, then the system
         // language, then english. Each candidate must be supported.
-        if (!SupportedLanguages.IsLanguage(someLanguage)) {
-            someLanguage = PlayerPrefs.GetString(CURRENT_LANGUAGE_KEY);
+        if (!SupportedLanguages.IsLanguage(chosenLanguage)) {
+            chosenLanguage = PlayerPrefs.GetString(CURRENT_LANGUAGE_KEY);
 
-            if (string.IsNullOrEmpty(someLanguage) || !SupportedLanguages.IsSupported(someLanguage)) {
-                someLanguage = Application.systemLanguage.ToString().ToLower();
-                Debug.Log(string.Format("System language: \"{0}\"", someLanguage));
+            if (string.IsNullOrEmpty(chosenLanguage) || !SupportedLanguages.IsSupported(chosenLanguage)) {
+                chosenLanguage = Application.systemLanguage.ToString().ToLower();
+                Debug.Log(string.Format("System language: \"{0}\"", chosenLanguage));
 
-                if (someLanguage.Equals("NO_LANGUAGE") || !SupportedLanguages.IsSupported(someLanguage)) {
-                    someLanguage = DEFAULT_LANGUAGE;
-                    Debug.Log(string.Format("Default language: \"{0}\"", someLanguage));
+                if (chosenLanguage.Equals("NO_LANGUAGE") || !SupportedLanguages.IsSupported(chosenLanguage)) {
+                    chosenLanguage = DEFAULT_LANGUAGE;
+                    Debug.Log(string.Format("Default language: \"{0}\"", chosenLanguage));
                 }
             }
         }
 
         // SetLanguage also writes the chosen language back to PlayerPrefs, so a fallback choice is
         // persisted.
-        SetLanguage(someLanguage);
+        SetLanguage(chosenLanguage);
 
         // The default is set before loading the chosen language.
         Globalizer.SetDefaultLanguage(DEFAULT_LANGUAGE);

@@ -6,12 +6,12 @@ public class NameIdSerializer {
 
     private static int thisDeviceId {
         get {
-            int num = PlayerPrefs.GetInt("deviceId", 0);
-            if (num == 0) {
-                num = UnityEngine.Random.Range(int.MinValue, int.MaxValue);
-                PlayerPrefs.SetInt("deviceId", num);
+            int deviceId = PlayerPrefs.GetInt("deviceId", 0);
+            if (deviceId == 0) {
+                deviceId = UnityEngine.Random.Range(int.MinValue, int.MaxValue);
+                PlayerPrefs.SetInt("deviceId", deviceId);
             }
-            return num;
+            return deviceId;
         }
     }
 
@@ -55,13 +55,13 @@ public class NameIdSerializer {
     }
 
     public bool Decode(string encodedData) {
-        int temp;
+        int parsedHash;
 
         int split = encodedData.IndexOf("::");
         if (split > 0) {
             playerName = encodedData.Substring(split + 2);
-            if(int.TryParse(encodedData.Substring(0, split), out temp)) {
-                deviceIdHash = temp;
+            if(int.TryParse(encodedData.Substring(0, split), out parsedHash)) {
+                deviceIdHash = parsedHash;
                 return true;
             } else {
                 deviceIdHash = StableHash(encodedData.Substring(0, split));
@@ -69,9 +69,8 @@ public class NameIdSerializer {
             }
         } else {
             playerName = "Unknown";
-            temp = 0;
-            if (int.TryParse(encodedData, out temp)) {
-                deviceIdHash = temp;
+            if (int.TryParse(encodedData, out parsedHash)) {
+                deviceIdHash = parsedHash;
                 return true;
             }
             return false;

@@ -193,14 +193,14 @@ public class OpponentDatabase : ValidatableScriptableObject
 		}
 		
 		OpponentDefinition[] opps = new OpponentDefinition[count];
-		List<OpponentDefinition> nonRandom = new List<OpponentDefinition>(oppArray);
+		List<OpponentDefinition> remaining = new List<OpponentDefinition>(oppArray);
 		opps[0] = User;
 		
 		for (int i=1; i<count; i++)
 		{
-			OpponentDefinition rand = nonRandom.Random();
-			nonRandom.Remove(rand);
-			opps[i] = rand;
+			OpponentDefinition picked = remaining.Random();
+			remaining.Remove(picked);
+			opps[i] = picked;
 		}
 		
 		return opps;

@@ -19,7 +19,7 @@ public class OrderedLayer : MonoBehaviour {
 			{
 				return 0;
 			}
-			List<OrderedLayer> lList = GetMemebersOfGroup();
+			List<OrderedLayer> lList = GetMembersOfGroup();
 			// Gives -1 if this object is a child but the lookup does not find it.
 			return lList.IndexOf(this);
 		}
@@ -98,7 +98,7 @@ public class OrderedLayer : MonoBehaviour {
 		return GetComponentsInChildren<OrderedLayer>().Length;
 	}
 
-	private List<OrderedLayer> GetMemebersOfGroup()
+	private List<OrderedLayer> GetMembersOfGroup()
 	{
 		Transform lParent = transform.parent;
 		List<OrderedLayer> lChildren = new List<OrderedLayer>();
@@ -118,7 +118,7 @@ public class OrderedLayer : MonoBehaviour {
 
 	public void MoveUp()
 	{
-		List<OrderedLayer> lChildren = GetMemebersOfGroup();
+		List<OrderedLayer> lChildren = GetMembersOfGroup();
 		int lOldIndex = lChildren.IndexOf(this);
 		if (lOldIndex > 0)
 		{
@@ -133,7 +133,7 @@ public class OrderedLayer : MonoBehaviour {
 
 	public void MoveDown()
 	{
-		List<OrderedLayer> lChildren = GetMemebersOfGroup();
+		List<OrderedLayer> lChildren = GetMembersOfGroup();
 		int lOldIndex = lChildren.IndexOf(this);
 		if (lOldIndex < lChildren.Count - 1)
 		{
@@ -146,7 +146,7 @@ public class OrderedLayer : MonoBehaviour {
 
 	public void RefreshNames()
 	{
-		List<OrderedLayer> lChildren = GetMemebersOfGroup();
+		List<OrderedLayer> lChildren = GetMembersOfGroup();
 		UpdateNames(lChildren);
 		FindTop().SetIndexRecursive(0);
 	}
@@ -178,11 +178,11 @@ public class OrderedLayer : MonoBehaviour {
 	{
 		// Pad width is ceil(log10(count)); 12 siblings give width 2, so index 3 becomes "03". With
 		// exactly 10 siblings the width is 1, so index 9 stays "9".
-		int lChildrenCount = Mathf.CeilToInt(Mathf.Log((float)pChildCount, 10.0f));
+		int lPadWidth = Mathf.CeilToInt(Mathf.Log(pChildCount, 10.0f));
 		if (pLayer != null)
 		{
 			string lNumber = pIndex.ToString();
-			while (lNumber.Length < lChildrenCount)
+			while (lNumber.Length < lPadWidth)
 			{
 				lNumber = "0" + lNumber;
 			}

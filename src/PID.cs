@@ -24,11 +24,11 @@ public class VectorPID
 	public float Update(float currentError, float timeFrame)
 	{
 		integral += currentError * timeFrame;
-		float deriative = (currentError - lastError) / timeFrame;
+		float derivative = (currentError - lastError) / timeFrame;
 		lastError = currentError;
 		return currentError*pFactor
 				+ integral*iFactor
-				+ deriative*dFactor;
+				+ derivative*dFactor;
 	}
 }
 

@@ -55,12 +55,12 @@ public class TkdFrameTimeAvg : MonoBehaviour
         if ((frame % 60) != 0)
             return;
 
-        float avg = 0;
+        float sum = 0;
 
         for (var i = 0; i < dts.Length; i++)
-            avg += dts[i];
+            sum += dts[i];
 
-        var dt = avg / dts.Length;
+        var dt = sum / dts.Length;
 
         // Thresholds are seconds per frame. For example, 0.017 is about 59 fps and 0.035 about 29
         // fps. Keep max <= high <= medium or some states become unreachable.

@@ -8,8 +8,8 @@ public class TournamentMatchComponent : ValidatableGUIElement {
     tk2dTextMesh textOpponentA;
     tk2dTextMesh textOpponentB;
 
-    CalmefenSequencePlayer textOpponentALose;
-    CalmefenSequencePlayer textOpponentBLose;
+    CalmefenSequencePlayer animOpponentALose;
+    CalmefenSequencePlayer animOpponentBLose;
 
     CalmefenSequencePlayer animActive;
     CalmefenSequencePlayer animAdvance;
@@ -20,8 +20,8 @@ public class TournamentMatchComponent : ValidatableGUIElement {
         textOpponentA = GetElement<tk2dTextMesh>("*/OpponentA");
         textOpponentB = GetElement<tk2dTextMesh>("*/OpponentB");
 
-        textOpponentALose = ValidateCalmefenSequencePlayer("OpponentALose", false);
-        textOpponentBLose = ValidateCalmefenSequencePlayer("OpponentBLose", false);
+        animOpponentALose = ValidateCalmefenSequencePlayer("OpponentALose", false);
+        animOpponentBLose = ValidateCalmefenSequencePlayer("OpponentBLose", false);
 
         animActive = ValidateCalmefenSequencePlayer("Active", true);
         animAdvance = ValidateCalmefenSequencePlayer("Advance", true);
@@ -64,11 +64,11 @@ public class TournamentMatchComponent : ValidatableGUIElement {
         {
             if (match.isWinnerA)
             {
-                PlayLose(textOpponentBLose, index, interval, advance);
+                PlayLose(animOpponentBLose, index, interval, advance);
             }
             else
             {
-                PlayLose(textOpponentALose, index, interval, advance);
+                PlayLose(animOpponentALose, index, interval, advance);
             }
         }
 
@@ -105,11 +105,11 @@ public class TournamentMatchComponent : ValidatableGUIElement {
 
     void DisableLoseAnimations()
     {
-        textOpponentALose.SampleStart();
-        textOpponentBLose.SampleStart();        
+        animOpponentALose.SampleStart();
+        animOpponentBLose.SampleStart();        
 
-        textOpponentALose.gameObject.SetActive(false);
-        textOpponentBLose.gameObject.SetActive(false);
+        animOpponentALose.gameObject.SetActive(false);
+        animOpponentBLose.gameObject.SetActive(false);
     }
 
     /// <summary>

@@ -195,13 +195,13 @@ public class TutorialStep : ValidatableScriptableObject
     {
         get
         {
-            bool visualActionFound = false;
+            bool vitalActionFound = false;
 
             foreach (var action in actions)
             {
                 if (action.IsVitalToCompleteStep)
                 {
-                    visualActionFound = true;
+                    vitalActionFound = true;
                 }
 
                 if (action.MustCompleteToBeDone && !action.IsVitalToCompleteStep)
@@ -209,7 +209,7 @@ public class TutorialStep : ValidatableScriptableObject
                     return false;
                 }
             }
-            return visualActionFound;
+            return vitalActionFound;
         }
     }
     #endregion

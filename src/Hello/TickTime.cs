@@ -5,7 +5,7 @@ namespace Hello {
 	public class TickTime
 	{
 		private long start;
-		private float freq;
+		private float secondsPerTick;
 
 		public TickTime(){
 			Reset();
@@ -16,14 +16,13 @@ namespace Hello {
 		/// count.
 		/// </summary>
 		public float Now(){
-			long now = Stopwatch.GetTimestamp() - start;
-			float value = now * freq;
-			return value;
+			long elapsedTicks = Stopwatch.GetTimestamp() - start;
+			return elapsedTicks * secondsPerTick;
 		}
 
 		public void Reset(){
 			start = Stopwatch.GetTimestamp();
-			freq = 1f / Stopwatch.Frequency;
+			secondsPerTick = 1f / Stopwatch.Frequency;
 		}
 	}
 }

@@ -48,9 +48,9 @@ namespace SelleNo {
 			float delta = now - lastUpdate;
 
 			float error = targetPosition - position;
-			float i = pid.Update(error, delta);
+			float output = pid.Update(error, delta);
 
-			float diff = i * force;
+			float diff = output * force;
 
 			fromTime = toTime;
 			// With delta 0.02, output 2, force 1 and length 4, the time advances by 0.01.

@@ -31,7 +31,7 @@ namespace Hello.ApplicationStateMachine
 
             currentState = pState;
 
-            if(StateInitHandler != null && StateInitHandler != null)
+            if(StateInitHandler != null)
                 StateInitHandler(currentState);
 
             currentState.Begin();

@@ -21,10 +21,10 @@ public class tk2dPlayAnimationAction : SimpleCurvedAction<float>
 		}
 
 		time = Mathf.Clamp01(time);
-		float timeScale = from * (1.0f - time) + to * time;
+		float clipPosition = from * (1.0f - time) + to * time;
 		// With 10 frames, a value of 0.55 shows frame 5, and 1.0 gives 10, clamped to the last
 		// frame, 9.
-		int currentFrame = (int)(targetAnimatedSprite.DefaultClip.frames.Length * timeScale);
+		int currentFrame = (int)(targetAnimatedSprite.DefaultClip.frames.Length * clipPosition);
 		currentFrame = Mathf.Clamp(currentFrame, 0, targetAnimatedSprite.DefaultClip.frames.Length - 1);
 		targetAnimatedSprite.SetFrame(currentFrame);
 	}

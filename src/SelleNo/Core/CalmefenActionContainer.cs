@@ -27,21 +27,18 @@ namespace SelleNo.Core {
 		}
 
         /// <summary>
-        /// The variable named reverse is true when time moves forward. Enter fires when the span
-        /// crosses begin going forward, or crosses end going backward.
+        /// Enter fires when the span crosses begin going forward, or crosses end going backward.
         /// </summary>
         public void Update(float fromTime, float toTime)
         {
-            bool reverse = toTime >= fromTime;
+            bool forward = toTime >= fromTime;
             bool actionBegin = false;
             bool actionEnd = false;
-            bool executeUpdate = false;
             if (!isInside)
             {
-                bool actionResult = reverse && fromTime <= begin && toTime >= begin ||
-                              !reverse && fromTime >= end && toTime <= end;
-                actionBegin = actionResult;
-                if (actionResult)
+                actionBegin = forward && fromTime <= begin && toTime >= begin ||
+                              !forward && fromTime >= end && toTime <= end;
+                if (actionBegin)
                 {
                     isInside = true;
                 }
@@ -50,17 +47,16 @@ namespace SelleNo.Core {
             // fires both enter and leave.
             if (isInside)
             {
-                bool actionResult = reverse && fromTime <= end && toTime >= end ||
-                              !reverse && fromTime >= begin && toTime <= begin;
-                actionEnd = actionResult;
-                if (actionResult)
+                actionEnd = forward && fromTime <= end && toTime >= end ||
+                              !forward && fromTime >= begin && toTime <= begin;
+                if (actionEnd)
                 {
                     isInside = false;
                 }
             }
             // Also runs when toTime lies inside the range, so the action is updated while the
             // playhead stays within it.
-            executeUpdate = actionBegin || actionEnd || (toTime >= begin && toTime <= end);
+            bool executeUpdate = actionBegin || actionEnd || (toTime >= begin && toTime <= end);
             if (actionBegin)
             {
                 action.OnActionEnter();
