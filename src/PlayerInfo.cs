@@ -163,7 +163,6 @@ public class PlayerInfo {
     public static PlayerInfo Load() {
         string data = PlayerPrefs.GetString(saveKey);
         var node = JSONNode.CreateFromString(data);
-        var playerInfo = Deserialize(node);
-        return playerInfo;
+        return Deserialize(node);
     }
 }

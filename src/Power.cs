@@ -1,6 +1,5 @@
 /// <summary>
-/// The powers a player brings into a fight, sent as bytes in TkdPlayerOptions.Powers; the other
-/// callers send the same set as the raw values 0, 1 and 2.
+/// The powers a player brings into a fight, sent as bytes in TkdPlayerOptions.Powers.
 /// </summary>
 public enum Power
 {

@@ -53,7 +53,7 @@ public class StateBoot : BaseState
             return;
         }
 
-        var time = Time.realtimeSinceStartup;
+        var startTime = Time.realtimeSinceStartup;
 
         var loading = true;
         // Loads as many animations as fit in about 30 ms of real time, then yields the frame so
@@ -76,8 +76,8 @@ public class StateBoot : BaseState
             }
             else {
                 // Integer percentage of animations done; for example 5 of 20 shows "Loading 25%".
-                var p = animIndex * 100 / animations.Length;
-                SetStatus("Loading " + p + "%");
+                var percent = animIndex * 100 / animations.Length;
+                SetStatus("Loading " + percent + "%");
 
                 var textAsset = (TextAsset)animations[animIndex];
                 repo.LoadAnim(textAsset.name);
@@ -85,7 +85,7 @@ public class StateBoot : BaseState
                 animIndex++;
 
                 // since we're running repo.load in the loading loop to slow in the editor
-                if (Time.realtimeSinceStartup - time > 0.03f) {
+                if (Time.realtimeSinceStartup - startTime > 0.03f) {
                     loading = false;
                 }
             }

@@ -44,8 +44,8 @@ public class StateFirstBoot : BaseState
 		aiOptions.Powers = new byte[3]{ (byte)Power.jab , (byte)Power.roundhouse_kick, (byte)Power.turning_kick };
 		
 		// Voice slot 0 is the player and slot 1 the opponent, matching the two roles in the fight.
-		AudioInterface.GenericAction("SetVoice", (int)0, OpponentDatabase.Instance.GetUser().voice);
-		AudioInterface.GenericAction("SetVoice", (int)1, ai.voice);
+		AudioInterface.GenericAction("SetVoice", 0, OpponentDatabase.Instance.GetUser().voice);
+		AudioInterface.GenericAction("SetVoice", 1, ai.voice);
 		
 		session.gameSession = new GameSession();
 		session.gameSession.isNetworked = false;

@@ -382,44 +382,44 @@ public partial class StateGame : BaseState
             return default(Input2);
         }
 
-        Input2 i2 = new Input2();
-        i2.ButtonHigh = viewHud.buttonAttackHigh.IsTouchDown;
-        i2.ButtonLow = viewHud.buttonAttackLow.IsTouchDown;
-        i2.ButtonBlock = viewHud.buttonBlock.IsTouchDown;
-        i2.ButtonBackward = viewHud.buttonLeft.IsTouchDown;
-        i2.ButtonForward = viewHud.buttonRight.IsTouchDown;
-        i2.ButtonPower = viewHud.buttonFocus.IsTouchDown;
+        Input2 input = new Input2();
+        input.ButtonHigh = viewHud.buttonAttackHigh.IsTouchDown;
+        input.ButtonLow = viewHud.buttonAttackLow.IsTouchDown;
+        input.ButtonBlock = viewHud.buttonBlock.IsTouchDown;
+        input.ButtonBackward = viewHud.buttonLeft.IsTouchDown;
+        input.ButtonForward = viewHud.buttonRight.IsTouchDown;
+        input.ButtonPower = viewHud.buttonFocus.IsTouchDown;
 
         // The action code goes into the input, so round advance and pause travel through the
         // simulation. Next-round takes priority over pause, and round 3 or later sends the end
         // code instead.
         if (roundIdleIsDone) {
             if (Round >= 3) {
-                i2.Action = 104;
+                input.Action = tkd.Action.EndMatch;
             }
             else {
-                i2.Action = 102;
+                input.Action = tkd.Action.NextRound;
             }
         }
         else if (wantToPause) {
-            i2.Action = 1;
+            input.Action = tkd.Action.Pause;
         }
         else {
-            i2.Action = 0;
+            input.Action = 0;
         }
 
 
         // Buttons look pressed only while the confirmed phase is Arena.
         if (runner.confirmedPhase == SimulationPhase.Arena) {
-            viewHud.buttonAttackHigh.SetVisuallyDown(i2.ButtonHigh);
-            viewHud.buttonAttackLow.SetVisuallyDown(i2.ButtonLow);
-            viewHud.buttonBlock.SetVisuallyDown(i2.ButtonBlock);
-            viewHud.buttonLeft.SetVisuallyDown(i2.ButtonBackward);
-            viewHud.buttonRight.SetVisuallyDown(i2.ButtonForward);
-            viewHud.buttonFocus.SetVisuallyDown(i2.ButtonPower);
+            viewHud.buttonAttackHigh.SetVisuallyDown(input.ButtonHigh);
+            viewHud.buttonAttackLow.SetVisuallyDown(input.ButtonLow);
+            viewHud.buttonBlock.SetVisuallyDown(input.ButtonBlock);
+            viewHud.buttonLeft.SetVisuallyDown(input.ButtonBackward);
+            viewHud.buttonRight.SetVisuallyDown(input.ButtonForward);
+            viewHud.buttonFocus.SetVisuallyDown(input.ButtonPower);
         }
 
-        return i2;
+        return input;
     }
 
     public override void GoBack()

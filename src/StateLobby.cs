@@ -48,11 +48,11 @@ public class StateLobby : BaseState
 			return;
 		}
 
-		// Validate that versions are allowed
-		var versionAllowed = sessionInfo.CalculateVersionRelationToLocal();
+		// Compare the opponent's version with ours
+		var versionRelation = sessionInfo.CalculateVersionRelationToLocal();
 
 		// Only equal versions may join, except in debug builds, which skip the check.
-		if(versionAllowed == 0 || UnityEngine.Debug.isDebugBuild) {
+		if(versionRelation == 0 || UnityEngine.Debug.isDebugBuild) {
 			AudioInterface.PlaySound("gui_Button");
 			var opponentId = new NameIdSerializer();
 			opponentId.SetSessionInfo(sessionInfo);
@@ -80,7 +80,7 @@ public class StateLobby : BaseState
 			}
 		} else {
 			// A positive relation shows the opponent-newer text, negative the opponent-older text.
-			if(versionAllowed > 0) {
+			if(versionRelation > 0) {
 				ViewWifiInfo.ShowPopup(viewManager, viewLobby, "wifi.versionmismatch.title", "wifi.opponent.newer.bread");
 			} else {
 				ViewWifiInfo.ShowPopup(viewManager, viewLobby, "wifi.versionmismatch.title", "wifi.opponent.older.bread");		

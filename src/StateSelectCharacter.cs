@@ -224,8 +224,8 @@ public class StateSelectCharacter : BaseState
             , "Alma"
          };
 
-         string rndMan = players.Random ();
-         session.playerInfo.name = rndMan;
+         string randomName = players.Random ();
+         session.playerInfo.name = randomName;
          SetName (session.playerInfo.name);
       }
    }
@@ -285,10 +285,10 @@ public class StateSelectCharacter : BaseState
       view.textPlayerName.Commit ();
 
       float xMax = view.textPlayerName.GetComponent<Renderer> ().bounds.max.x;
-      Vector3 camPos = view.spriteAnimationCursor.transform.position;
+      Vector3 cursorPos = view.spriteAnimationCursor.transform.position;
       // Places the cursor 30 units to the right of the rendered name's right edge.
-      camPos.x = xMax + 30f;
-      view.spriteAnimationCursor.transform.position = camPos;
+      cursorPos.x = xMax + 30f;
+      view.spriteAnimationCursor.transform.position = cursorPos;
    }
 
    public override void GoBack ()

@@ -45,10 +45,10 @@ public class StateSelectDojanOpponent : BaseState
         playerOptions.Avatar = (byte)session.playerInfo.avatar;
         playerOptions.Name = session.playerInfo.name;
         playerOptions.Arena = (byte)tkd.Arena.Dojang;
-        playerOptions.Powers = new byte[] { 0, 1, 2 };
+        playerOptions.Powers = new byte[] { (byte)Power.jab, (byte)Power.roundhouse_kick, (byte)Power.turning_kick };
 
         aiOptions.Arena = (byte)tkd.Arena.Dojang;
-        aiOptions.Powers = new byte[] { 0, 1, 2 };
+        aiOptions.Powers = new byte[] { (byte)Power.jab, (byte)Power.roundhouse_kick, (byte)Power.turning_kick };
 
         session.gameSession = new GameSession();
         session.gameSession.isNetworked = false;
@@ -140,8 +140,8 @@ public class StateSelectDojanOpponent : BaseState
 
         // Voice slot 0 is the user and slot 1 is the opponent, which matches the Name and Avatar
         // options set above.
-        AudioInterface.GenericAction("SetVoice", (int)0, OpponentDatabase.Instance.GetUser().voice);
-        AudioInterface.GenericAction("SetVoice", (int)1, opponent.voice);
+        AudioInterface.GenericAction("SetVoice", 0, OpponentDatabase.Instance.GetUser().voice);
+        AudioInterface.GenericAction("SetVoice", 1, opponent.voice);
 
         playerOptions.ArenaSet = true;
 

@@ -77,32 +77,32 @@ public class StateSelectLanArena : BaseState
 
     TkdPlayerOptions LocalOptions()
     {
-        var x = new TkdPlayerOptions();
-        x.Name = session.playerInfo.name;
-        x.Avatar = (byte)session.playerInfo.avatar;
-        x.Powers = new byte[] { 0, 1, 2 };
+        var options = new TkdPlayerOptions();
+        options.Name = session.playerInfo.name;
+        options.Avatar = (byte)session.playerInfo.avatar;
+        options.Powers = new byte[] { (byte)Power.jab, (byte)Power.roundhouse_kick, (byte)Power.turning_kick };
 
         if (runner.isHost)
         {
             if (arenaSelected)
             {
-                x.Arena = (byte)arena;
-                x.ArenaSet = true;
+                options.Arena = (byte)arena;
+                options.ArenaSet = true;
             }
             else
             {
                 // 0xff with ArenaSet false tells the runner the host has not chosen yet.
-                x.Arena = 0xff;
-                x.ArenaSet = false;
+                options.Arena = 0xff;
+                options.ArenaSet = false;
             }
         }
         else
         {
-            x.Arena = 0xff;         // Client always sends 0xff and ArenaSet = true to confirm, because arenas don't get set in this state.
-            x.ArenaSet = true;
+            options.Arena = 0xff;         // Client always sends 0xff and ArenaSet = true to confirm, because arenas don't get set in this state.
+            options.ArenaSet = true;
         }
 
-        return x;
+        return options;
     }
 
     public override void End ()

@@ -19,9 +19,9 @@ public class StateSelectTournament : BaseState
 		if (isInitialized) return;
 		isInitialized = true;
 		// Only the first two arenas after index 0 track lock state; arena i + 1 maps to slot i.
-		isLocked = new bool[2];
+		isLocked = new bool[ViewSelectTournament.lockCount];
 
-		for(int i = 0; i < 2; i++) {
+		for(int i = 0; i < ViewSelectTournament.lockCount; i++) {
 			isLocked[i] = !isArenaPlayable((Arena)(i + 1));
 		}
 	}
@@ -56,7 +56,7 @@ public class StateSelectTournament : BaseState
 
 	private void PlayAnimations() {
 
-		for(int i = 0; i < 2; i++) {
+		for(int i = 0; i < ViewSelectTournament.lockCount; i++) {
 			var arena = (Arena)(i + 1);
 			// Newly unlocked plays the unlock forward, newly locked plays it backward; unchanged
 			// slots just snap to their start or end frame.

@@ -61,10 +61,10 @@ public class StateTournamentProgression : BaseState
 
         playerOptions.Name = session.playerInfo.name;
         playerOptions.Avatar = (byte)session.playerInfo.avatar;
-        playerOptions.Powers = new byte[] { 0, 1, 2 };
+        playerOptions.Powers = new byte[] { (byte)Power.jab, (byte)Power.roundhouse_kick, (byte)Power.turning_kick };
 
 
-        AudioInterface.GenericAction("SetVoice", (int) 0, OpponentDatabase.Instance.GetUser().voice);
+        AudioInterface.GenericAction("SetVoice", 0, OpponentDatabase.Instance.GetUser().voice);
 
         session.gameSession = new GameSession();
         session.gameSession.isNetworked = false;
@@ -173,7 +173,7 @@ public class StateTournamentProgression : BaseState
     private void ChooseOpponentAndGotoPreGame(OpponentDefinition opponent)
     {
 
-        AudioInterface.GenericAction("SetVoice", (int) 1, opponent.voice);
+        AudioInterface.GenericAction("SetVoice", 1, opponent.voice);
 
         session.gameSession.opponent = opponent;
         // An opponent's own AI behavior takes priority over the generic profile for its
@@ -185,7 +185,7 @@ public class StateTournamentProgression : BaseState
 
         aiOptions.Name = opponent.firstName;
         aiOptions.Avatar = (byte)opponent.avatar;
-        aiOptions.Powers = new byte[] { 0, 1, 2 };
+        aiOptions.Powers = new byte[] { (byte)Power.jab, (byte)Power.roundhouse_kick, (byte)Power.turning_kick };
 
         runner = session.CreateTkdGameRunner(GameMode.Normal);
         runner.Setup(new tkd_game.GameConfig

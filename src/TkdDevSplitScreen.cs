@@ -72,7 +72,7 @@ public class TkdDevSplitScreen : MonoBehaviour
 	{
 		return new Input2()
 		{
-			Action = (byte)'d'
+			Action = tkd.Action.LoadingDone
 		};
 	}
 
@@ -80,7 +80,7 @@ public class TkdDevSplitScreen : MonoBehaviour
 	{
 		return new Input2()
 		{
-			Action = (byte)'f',
+			Action = tkd.Action.PreGameStep,
 		};
 	}
 
@@ -90,7 +90,7 @@ public class TkdDevSplitScreen : MonoBehaviour
 		{
 			ArenaSet = true,
 			Name = "PLAYER",
-			Powers = new byte[] { 0, 1, 2 }
+			Powers = new byte[] { (byte)Power.jab, (byte)Power.roundhouse_kick, (byte)Power.turning_kick }
 		};
 	}
 

@@ -7,7 +7,7 @@ internal static class TkdInput
                             KeyCode low, KeyCode high, KeyCode power)
     {
         var input = new Input2();
-        input.Action = (byte)0;
+        input.Action = 0;
 
         // Only player 0 uses the gamepad, and only when exactly one joystick is connected; then
         // the keyboard keys passed in are ignored.

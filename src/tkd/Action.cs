@@ -1,8 +1,6 @@
 namespace tkd {
     /// <summary>
-    /// Action codes of Input2.Action (TkdActions and StateGame's literals are the same codes).
-    /// The step codes are letters: the local test scene sends 'd' (LoadingDone) and 'f'
-    /// (PreGameStep).
+    /// Action codes of Input2.Action (TkdActions has the same codes). The step codes are letters.
     /// </summary>
     public static class Action {
         /// <summary>Held to keep the fight paused.</summary>
