@@ -178,7 +178,7 @@ public class StateTournamentProgression : BaseState
         session.gameSession.opponent = opponent;
         // An opponent's own AI behavior takes priority over the generic profile for its
         // difficulty.
-        string behavoirName = opponent.specificAiBehavior != null ? opponent.specificAiBehavior.name
+        string behaviorName = opponent.specificAiBehavior != null ? opponent.specificAiBehavior.name
                                : OpponentDatabase.Instance.difficultySetting.GetDifficultyName((int)opponent.difficulty);
 
 
@@ -192,7 +192,7 @@ public class StateTournamentProgression : BaseState
         {
             repository = new TkdUnityRepository(),
             deviceName = "TKD" + System.Guid.NewGuid().GetHashCode(),
-            aiConfigFile = behavoirName
+            aiConfigFile = behaviorName
         });
     }
 

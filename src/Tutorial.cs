@@ -27,8 +27,7 @@ public class TutorialStep : ValidatableScriptableObject
     #region ContainsAction
     public bool ContainsActionOfType<T>()
     {
-        TutorialAction ta = actions.Find(x => x is T);
-        return ta != null;
+        return actions.Find(x => x is T) != null;
     }
     #endregion
     #region ShowNextButton
@@ -175,10 +174,10 @@ public class TutorialStep : ValidatableScriptableObject
             var output = true;
             foreach (var action in actions)
             {
-                bool b = action.GetIsComplete();
+                bool isComplete = action.GetIsComplete();
                 // Only actions with MustCompleteToBeDone can keep a step from being done. A step
                 // without such actions counts as done at once.
-                if (action.MustCompleteToBeDone && !b)
+                if (action.MustCompleteToBeDone && !isComplete)
                 {
                     output = false;
                 }

@@ -13,7 +13,7 @@ public static class UdpExtensions
       return remoteVersion.CompareTo (localVersion);
    }
 
-   public static Version GetAssembyVersion (this UdpSession session)
+   public static Version GetAssemblyVersion (this UdpSession session)
    {
       return session.GetVersions () [0];
    }

@@ -78,14 +78,13 @@ public class ViewHud : View
 
         // The size must match the number of HoverButtonItem values, because SetButtonsActive and
         // UpdateView both go over the same six buttons.
-        var array = new HoverButton[6];
-        array[0] = buttonBlock = this.GetElement<HoverButton>("*/ButtonBlock");
-        array[1] = buttonRight = this.GetElement<HoverButton>("*/ButtonRight");
-        array[2] = buttonLeft = this.GetElement<HoverButton>("*/ButtonLeft");
-        array[3] = buttonAttackHigh = this.GetElement<HoverButton>("*/ButtonAttackHigh");
-        array[4] = buttonAttackLow = this.GetElement<HoverButton>("*/ButtonAttackLow");
-        array[5] = buttonFocus = this.GetElement<HoverButton>("*/ButtonFocus");
-        buttons = array;
+        buttons = new HoverButton[6];
+        buttons[0] = buttonBlock = this.GetElement<HoverButton>("*/ButtonBlock");
+        buttons[1] = buttonRight = this.GetElement<HoverButton>("*/ButtonRight");
+        buttons[2] = buttonLeft = this.GetElement<HoverButton>("*/ButtonLeft");
+        buttons[3] = buttonAttackHigh = this.GetElement<HoverButton>("*/ButtonAttackHigh");
+        buttons[4] = buttonAttackLow = this.GetElement<HoverButton>("*/ButtonAttackLow");
+        buttons[5] = buttonFocus = this.GetElement<HoverButton>("*/ButtonFocus");
       
         animationCountDown = ValidateCalmefenSequencePlayer("CountDown", false);
 

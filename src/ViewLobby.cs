@@ -47,9 +47,9 @@ public class ViewLobby : View
       buttonOpponentTemplate.gameObject.SetActive (false);
    }
 
-   public void SetStatus(string waitingForPlayers)
+   public void SetStatus(string status)
    {
-      textStatus.text = waitingForPlayers;
+      textStatus.text = status;
    }
 
    public void UpdateFoundSessions(TkdGameRunner runner)
@@ -122,11 +122,11 @@ public class ViewLobby : View
       return new Opponent() {sessionInfo = sessionInfo, button = sessionButton};
    }
 
-   Opponent CreateOpponentButton(string u)
+   Opponent CreateOpponentButton(string testUser)
    {
       OpponentButton sessionButton = CreateOpponentButton ();
-      sessionButton.SetOpponent (u);      
-      return new Opponent() {testUser = u, button = sessionButton};
+      sessionButton.SetOpponent (testUser);      
+      return new Opponent() {testUser = testUser, button = sessionButton};
    }
 
    void OnClickedOpponent (Button obj)

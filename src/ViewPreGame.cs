@@ -30,15 +30,15 @@ public class ViewPreGame : View
    public void UpdateView (ApplicationSession session, TkdGameRunner runner)
    {
       vsGroup.gameObject.SetActive (true);
-      SetOpponentAndIdle (0, session.gameSession.me, runner.PlayerName (0));
-      SetOpponentAndIdle (1, session.gameSession.opponent, runner.PlayerName (1));
+      SetOpponentCard (0, session.gameSession.me, runner.PlayerName (0));
+      SetOpponentCard (1, session.gameSession.opponent, runner.PlayerName (1));
    }
 
    /// <summary>
    /// A runner-supplied name wins over the opponent's first name; "UNKNOWN" is shown if neither
    /// exists.
    /// </summary>
-   void SetOpponentAndIdle (int index, OpponentDefinition opponent, string name = null)
+   void SetOpponentCard (int index, OpponentDefinition opponent, string name = null)
    {
       if (opponent != null)
       {

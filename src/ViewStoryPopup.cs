@@ -71,10 +71,10 @@ public class ViewStoryPopup : View
         // Takes the first text mesh under the OK button, inactive children included. Indexing [0]
         // throws if the button has no text mesh, so the null check below never handles a missing
         // label.
-        var typeText = buttonOk.GetComponentsInChildren<tk2dTextMesh>(true)[0];
-        if (typeText != null)
+        var okLabel = buttonOk.GetComponentsInChildren<tk2dTextMesh>(true)[0];
+        if (okLabel != null)
         {
-            typeText.text = Globalizer.GetLocalizedPhrase(ok);
+            okLabel.text = Globalizer.GetLocalizedPhrase(ok);
         }
     }
 

@@ -57,7 +57,7 @@ public class ViewTutorial : View
         // in all.
         if (Application.isPlaying && buttonIndicators == null)
         {
-            buttonIndicators = new tk2dSlicedSprite[5];
+            buttonIndicators = new tk2dSlicedSprite[ViewHud.IndicatorCount];
             buttonIndicators[0] = _buttonIndicator;
             for (int i = 1; i < buttonIndicators.Length; i++)
             {
@@ -68,7 +68,7 @@ public class ViewTutorial : View
                 buttonIndicators[i].transform.localPosition = _buttonIndicator.transform.localPosition;
             }
 
-            focusElementGroups = new HashSet<Transform>[5];
+            focusElementGroups = new HashSet<Transform>[ViewHud.IndicatorCount];
             for (int i = 0; i < focusElementGroups.Length; i++)
             {
                 focusElementGroups[i] = new HashSet<Transform>();
@@ -88,7 +88,6 @@ public class ViewTutorial : View
 
     public void StartStep(TutorialStep currentStep, ViewManager vm)
     {
-        // Only TryItAction is checked here, whatever T is given.
         var nextStepContainsTryIt = DoesNextStepContainActionOfType<TryItAction>(currentStep);
         var currentStepContainsTryIt = currentStep.ContainsActionOfType<TryItAction>();
         // Ok and Next are mutually exclusive: Ok appears only when the following step holds a
@@ -131,7 +130,7 @@ public class ViewTutorial : View
     {
         if (step.Next == null) return false;
 
-        return step.Next.ContainsActionOfType<TryItAction>();
+        return step.Next.ContainsActionOfType<T>();
     }
 
     public void HideIndicators()
@@ -204,24 +203,24 @@ public class ViewTutorial : View
         textBackgroundGroupUpperRight.gameObject.SetActive(false);
         textTutorial.gameObject.SetActive(false);
 
-        List<int> enableindicator = new List<int>();
+        List<int> indicatorsToRestore = new List<int>();
         for (int i = 0; i < buttonIndicators.Length; i++)
         {
             if (buttonIndicators[i].gameObject.activeSelf == true)
             {
                 buttonIndicators[i].gameObject.SetActive(false);
-                enableindicator.Add(i);
+                indicatorsToRestore.Add(i);
             }
         }
 
         animTryIt.Stop();
         animTryIt.SampleStart();
     
-        if (enableindicator.Count > 0)
+        if (indicatorsToRestore.Count > 0)
         {
             animTryIt.Play(() =>
             {
-                foreach (var i in enableindicator)
+                foreach (var i in indicatorsToRestore)
                 {
                     buttonIndicators[i].gameObject.SetActive(true);
                 }
@@ -312,8 +311,7 @@ public class ViewTutorial : View
 
                         var bounds = renderer.bounds;
 
-                        var theMiddle = bounds.center - cam.transform.position;
-                        middle += theMiddle;
+                        middle += bounds.center - cam.transform.position;
                         counted++;
 
                         // The first bounds seed min and max so the union is not anchored at the
