@@ -22,7 +22,7 @@ public class StateLoad : BaseState {
             }
 
             _chainReaction.Add(new DependencyLoadChainEvent(dep));
-            float progress = (float)(i + 1) / (float)pLoadThese.Count;
+            float progress = (float)(i + 1) / pLoadThese.Count;
             _chainReaction.AddAction(() => { UpdateProgress(progress, dep.GetType().Name); });
         }
 

@@ -120,8 +120,6 @@ public class TkdCamera : MonoBehaviour
 	{
 		if (playerA && playerB)
 		{
-			Plane[] cameraPlanes = GeometryUtility.CalculateFrustumPlanes(UnityEngine.Camera.main);
-
 			float aspect = UnityEngine.Camera.main.aspect;
 
 			// Narrower screens, with aspect 1.4 or less, pull back two extra units.

@@ -265,7 +265,7 @@ namespace UnityEngine {
             if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))) {
                 Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
                 List<JsonElement> items = e.EnumerateArray().ToList();
-                IList list = type.IsArray ? (IList)Array.CreateInstance(element, items.Count) : (IList)Activator.CreateInstance(type);
+                IList list = type.IsArray ? Array.CreateInstance(element, items.Count) : (IList)Activator.CreateInstance(type);
                 for (int i = 0; i < items.Count; i++) {
                     if (type.IsArray) list[i] = ReadValue(items[i], element, roots); else list.Add(ReadValue(items[i], element, roots));
                 }
@@ -284,7 +284,7 @@ namespace UnityEngine {
                 foreach (GameObject root in roots) {
                     Transform found = root.transform.FindPath(path);
                     if (found != null) {
-                        return type == typeof(GameObject) ? (Object)found.gameObject : found.gameObject.components.FirstOrDefault(type.IsInstanceOfType);
+                        return type == typeof(GameObject) ? found.gameObject : found.gameObject.components.FirstOrDefault(type.IsInstanceOfType);
                     }
                 }
             }

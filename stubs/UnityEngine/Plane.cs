@@ -1,5 +1,0 @@
-// Stand-in for the Unity engine (UnityEngine): keeps the values it is given; draws and plays nothing.
-namespace UnityEngine {
-    public struct Plane {
-    }
-}
